@@ -34,7 +34,7 @@ namespace TELROTRA
         #region DB Method
 
         public static async Task GetCommonData(ComboBoxEdit comboBoxEdit,
-           string aPart, string aCodeDef, string aCodeValue, string aDefaultValue)
+           string aPart, string aCodeDef = "", string aCodeValue = "", string aDefaultValue = "")
         {
             ObservableCollection<CommonData> lists = new ObservableCollection<CommonData>();
 
@@ -108,7 +108,7 @@ namespace TELROTRA
             }
         }
 
-        public static Task<DataSet> ExecuteDBWebService_PDA(string procName, string[] paramName, object[] paramValue, string[] cursor)
+        public static Task<DataSet> ExecuteDBWebService_PDA(string procName, string[] paramName, object[] paramValue, string[] cursor = null)
         {
             return Task.Run(async () => {
                 DataSet rtDB = null;

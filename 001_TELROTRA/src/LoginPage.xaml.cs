@@ -12,7 +12,6 @@ using DevExpress.XamarinForms.Editors;
 using DevExpress.XamarinForms.Navigation;
 using System.Collections.ObjectModel;
 using Rg.Plugins.Popup.Pages;
-using TELROTRA.BARCODE;
 using TELROTRA.Resx;
 
 namespace TELROTRA

@@ -10,6 +10,27 @@ namespace TELROTRA.Droid {
         static Resource() {
             global::Android.Runtime.ResourceIdManager.UpdateIdValues();
         }
+        
+        public partial class Layout {
+            
+            // aapt resource value: 0x7F0C0000
+            public const int splash = 2131492864;
+            
+            private Layout() {
+            }
+        }
+        
+        public partial class Raw {
+            
+            // aapt resource value: 0x7F110000
+            public const int ng = 2131820544;
+            
+            // aapt resource value: 0x7F110001
+            public const int ok = 2131820545;
+            
+            private Raw() {
+            }
+        }
     }
 }
 #pragma warning restore 1591
