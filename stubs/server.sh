@@ -11,14 +11,15 @@ ROOT=$(cd "$(dirname "$0")/.." && pwd)
 RUN=${TELROTRA_RUN:-$ROOT/run}
 DB_PORT=${TELROTRA_DB_PORT:-3307}
 WEB_PORT=${TELROTRA_WEB_PORT:-9292}
+HOST=${TELROTRA_HOST:-127.0.0.1}  # a loopback address; the app reaches it through its preference IP
 SOCK=$RUN/mysqld.sock
-URL=http://127.0.0.1:$WEB_PORT/GUI/TELROTRA_WebSvr.asmx
-export TELROTRA_DB_PORT=$DB_PORT TELROTRA_WEB_PORT=$WEB_PORT
+URL=http://$HOST:$WEB_PORT/GUI/TELROTRA_WebSvr.asmx
+export TELROTRA_DB_PORT=$DB_PORT TELROTRA_WEB_PORT=$WEB_PORT TELROTRA_HOST=$HOST
 SQL=(mariadb --protocol=socket --socket="$SOCK" -uroot --default-character-set=utf8mb4)
 
 web_up() {  # GET the .asmx over bash's /dev/tcp; up when the status line says 200
-  local line; { exec 3<>"/dev/tcp/127.0.0.1/$WEB_PORT"; } 2>/dev/null || return 1
-  printf 'GET /GUI/TELROTRA_WebSvr.asmx HTTP/1.0\r\nHost: 127.0.0.1\r\n\r\n' >&3
+  local line; { exec 3<>"/dev/tcp/$HOST/$WEB_PORT"; } 2>/dev/null || return 1
+  printf 'GET /GUI/TELROTRA_WebSvr.asmx HTTP/1.0\r\nHost: %s\r\n\r\n' "$HOST" >&3
   read -r -t 5 line <&3 || true; exec 3<&-; [[ $line == *" 200 "* ]]
 }
 db_up() { mariadb-admin --protocol=socket --socket="$SOCK" -uroot ping >/dev/null 2>&1; }

@@ -10,6 +10,6 @@ dotnet build "$ROOT/stubs/Device/TELROTRA.Device.csproj" -nologo -v q >"$ROOT/ru
   || { cat "$ROOT/run/device-build.log" >&2; exit 1; }
 "$ROOT/stubs/server.sh" start >&2
 touch "$TELROTRA_PREFS"
-{ grep -v '^IP=' "$TELROTRA_PREFS" || true; echo "IP=127.0.0.1"; } >"$TELROTRA_PREFS.new"
+{ grep -v '^IP=' "$TELROTRA_PREFS" || true; echo "IP=${TELROTRA_HOST:-127.0.0.1}"; } >"$TELROTRA_PREFS.new"
 mv "$TELROTRA_PREFS.new" "$TELROTRA_PREFS"
 exec mono "$ROOT/stubs/Device/bin/Debug/net48/TELROTRA.Device.exe"

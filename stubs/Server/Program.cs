@@ -16,7 +16,7 @@ const string Asmx = "/GUI/TELROTRA_WebSvr.asmx", Svc = "TELROTRA_WebSvr", SoapNs
 XNamespace ns = Svc, xsi = "http://www.w3.org/2001/XMLSchema-instance";
 
 var builder = WebApplication.CreateBuilder(args);
-builder.WebHost.UseUrls("http://127.0.0.1:" + Env("TELROTRA_WEB_PORT", "9292"));
+builder.WebHost.UseUrls("http://" + Env("TELROTRA_HOST", "127.0.0.1") + ":" + Env("TELROTRA_WEB_PORT", "9292"));
 builder.Logging.AddFilter("Microsoft", LogLevel.Warning);
 var app = builder.Build();
 var types = new FileExtensionContentTypeProvider();
