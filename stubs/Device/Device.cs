@@ -42,21 +42,20 @@ namespace TELROTRA.Device
             Printed?.Invoke(line);
         }
 
-        // Launches the app as the launcher does: the activity the manifest marks MAIN/LAUNCHER.
+        // Launches the app as the launcher does: the activity the manifest marks MAIN/LAUNCHER. A running
+        // app's process ends first (popups closed, activities destroyed), so each Start is a fresh start.
         public void Start()
         {
+            if (Android.OS.Looper.MainLooper != null)
+                OnMain(() => { PopupNavigation.Instance.PopAllAsync(false); ActivityThread.KillProcess(); return 0; });
             var manifest = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AndroidManifest.xml"));
             XName name = XNamespace.Get("http://schemas.android.com/apk/res/android") + "name";
             var launcher = manifest.Descendants("activity").First(a => a.Descendants("action").Any(x => (string)x.Attribute(name) == "android.intent.action.MAIN"));
             ActivityThread.Launch(typeof(MainActivity).Assembly.GetType((string)launcher.Attribute(name), true));
         }
 
-        // Ends the app's process (popups closed, activities destroyed) and launches it again.
-        public void Restart()
-        {
-            OnMain(() => { PopupNavigation.Instance.PopAllAsync(false); ActivityThread.KillProcess(); return 0; });
-            Start();
-        }
+        // Ends the running app and starts it again (the same as Start).
+        public void Restart() => Start();
 
         // Waits until cond holds (checked on the app's main thread) or the time is up; returns cond.
         public bool WaitFor(Func<bool> cond, int timeoutMs = 15000)
@@ -111,7 +110,7 @@ namespace TELROTRA.Device
                 var named = new HashSet<Element>();
                 foreach (var f in Fields(page.GetType()))
                 {
-                    if (!(f.GetValue(page) is View v) || !named.Add(v) || !Shown(v)) continue;
+                    if (!(f.GetValue(page) is View v) || !named.Add(v) || !Shown(v) || v is Layout) continue;
                     sb.Append("\n  " + f.Name + " (" + v.GetType().Name + "): " + ValueOf(v) + (v.IsFocused ? " [focused]" : ""));
                     if (v is DataGridView g) AppendRows(sb, g);
                 }

@@ -116,6 +116,7 @@ namespace Xamarin.Forms.Platform.Android
         XApplication application;
         VisualElement focused;
         readonly HashSet<Element> attached = new HashSet<Element>();
+        readonly List<Page> shown = new List<Page>(); // pages and popups on screen, the top one last
 
         // The page the screen shows under any popup: the main page, or its navigation's current page.
         public Page CurrentPage
@@ -137,12 +138,15 @@ namespace Xamarin.Forms.Platform.Android
             app.PageAppearing += (s, page) =>
             {
                 Attach(page);
-                if (!(page is IPageContainer<Page>)) ActivityThread.Print((IsWithin(page, app.MainPage) ? "page: " : "popup: ") + page.GetType().FullName);
+                if (page is IPageContainer<Page>) return;
+                shown.Add(page);
+                ActivityThread.Print((IsWithin(page, app.MainPage) ? "page: " : "popup: ") + page.GetType().FullName);
+                new Handler(Looper.MainLooper).Post(InitialFocus);
             };
             app.PageDisappearing += (s, page) =>
             {
-                if (focused != null && IsWithin(focused, page)) SetFocus(focused, false);
-                if (!IsWithin(page, app.MainPage)) ActivityThread.Print("popup closed: " + page.GetType().FullName);
+                if (!IsWithin(page, app.MainPage) && !(page is IPageContainer<Page>)) ActivityThread.Print("popup closed: " + page.GetType().FullName);
+                Hidden(page);
             };
             app.PropertyChanging += (s, e) => { if (application == app && e.PropertyName == nameof(XApplication.MainPage)) app.MainPage?.SendDisappearing(); };
             app.PropertyChanged += (s, e) => { if (application == app && e.PropertyName == nameof(XApplication.MainPage)) Show(app.MainPage); };
@@ -180,7 +184,16 @@ namespace Xamarin.Forms.Platform.Android
                 page.IsPlatformEnabled = true;
                 page.DescendantAdded += (s, a) => Attach(a.Element);
             }
-            if (e is VisualElement v) v.FocusChangeRequested += OnFocusChangeRequested;
+            if (e is VisualElement v)
+            {
+                v.FocusChangeRequested += OnFocusChangeRequested;
+                // A view that becomes shown or enabled may take the focus nobody holds (Android does so too).
+                v.PropertyChanged += (s, a) =>
+                {
+                    if (a.PropertyName == nameof(VisualElement.IsVisible) || a.PropertyName == nameof(VisualElement.IsEnabled))
+                        new Handler(Looper.MainLooper).Post(InitialFocus);
+                };
+            }
             if (e is NavigationPage nav)
             {
                 nav.Pushed += (s, a) => RunOnUiThread(() =>
@@ -194,12 +207,13 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     if (nav != application?.MainPage) return;
                     a.Page.SendDisappearing();
+                    Hidden(a.Page);
                     nav.CurrentPage?.SendAppearing();
                 });
                 nav.PoppedToRoot += (s, a) => RunOnUiThread(() =>
                 {
                     if (nav != application?.MainPage) return;
-                    foreach (var p in ((PoppedToRootEventArgs)a).PoppedPages) p.SendDisappearing();
+                    foreach (var p in ((PoppedToRootEventArgs)a).PoppedPages) { p.SendDisappearing(); Hidden(p); }
                     nav.CurrentPage?.SendAppearing();
                 });
             }
@@ -218,6 +232,35 @@ namespace Xamarin.Forms.Platform.Android
             if (args.Focus && !(v.IsVisible && v.IsEnabled)) return;
             RunOnUiThread(() => SetFocus(v, args.Focus));
             args.Result = true;
+        }
+
+        // A page or popup left the screen (a popped page no longer reaches the application's event).
+        void Hidden(Page page)
+        {
+            if (!shown.Remove(page)) return;
+            if (focused != null && IsWithin(focused, page)) SetFocus(focused, false);
+            new Handler(Looper.MainLooper).Post(InitialFocus);
+        }
+
+        // As Android gives a shown window's first focusable text field the focus: when the page or popup on
+        // top has an edit and the focus is not in it, its first shown, enabled, writable edit takes it.
+        void InitialFocus()
+        {
+            var top = shown.LastOrDefault();
+            if (top == null || (focused != null && IsWithin(focused, top))) return;
+            var edit = Tree(top).OfType<VisualElement>().FirstOrDefault(IsFocusableEdit);
+            if (edit != null) SetFocus(edit, true);
+        }
+
+        static IEnumerable<Element> Tree(Element e) =>
+            new[] { e }.Concat(((IElementController)e).LogicalChildren.ToList().SelectMany(Tree));
+
+        static bool IsFocusableEdit(VisualElement v)
+        {
+            for (Element e = v; e != null; e = e.Parent)
+                if (e is VisualElement ve && (!ve.IsVisible || !ve.IsEnabled)) return false;
+            var t = v.GetType();
+            return t.GetEvent("Completed") != null && t.GetProperty("Text") != null && !(t.GetProperty("IsReadOnly")?.GetValue(v) is true);
         }
 
         void SetFocus(VisualElement v, bool focus)

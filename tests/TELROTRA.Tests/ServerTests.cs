@@ -10,7 +10,7 @@ namespace TELROTRA.Tests
     {
         static DataSet Call(string proc, string[] names, object[] values)
         {
-            var svc = new TELROTRA_WebSvr { Url = "http://127.0.0.1:9292/GUI/TELROTRA_WebSvr.asmx" };
+            var svc = new TELROTRA_WebSvr { Url = "http://" + AppDriver.Host + ":9292/GUI/TELROTRA_WebSvr.asmx" };
             return svc.ExecuteWebService_PDA(proc, names, values, null);
         }
 

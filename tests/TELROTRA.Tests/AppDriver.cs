@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TELROTRA.Tests
+{
+    // Runs the app on the device stand-in as the start command does (one app per test process), on a
+    // fresh preferences file whose IP points at the server stand-in.
+    public static class AppDriver
+    {
+        static Device.Device device;
+
+        public static string Host => Environment.GetEnvironmentVariable("TELROTRA_HOST") ?? "127.0.0.1";
+
+        // Starts the app afresh; prefs are extra "KEY=value" lines of the preferences file.
+        public static Device.Device Launch(params string[] prefs)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "telrotra-test-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(file, new[] { "IP=" + Host }.Concat(prefs));
+            Environment.SetEnvironmentVariable("TELROTRA_PREFS", file);
+            if (device == null)
+            {
+                device = new Device.Device();
+                device.Start();
+            }
+            else
+            {
+                device.Restart();
+            }
+            return device;
+        }
+
+        // Waits for the page and for the app to settle.
+        public static void At(Device.Device d, string page)
+        {
+            Assert.True(d.WaitFor(() => d.PageName == page), "expected " + page + ", shown: " + d.PageName + " " + d.Alert);
+            d.Settle();
+        }
+
+        // The main menu, logged in as ADMIN in the materials warehouse division.
+        public static Device.Device Login(string whDiv = "자재")
+        {
+            var d = Launch("SERIAL=PDA-0001");
+            At(d, "TELROTRA.LoginPage");
+            d.Pick("WH_DIV", whDiv);
+            d.Type("ID", "ADMIN");
+            d.Type("PW", "admin");
+            d.Tap("SUBMIT");
+            At(d, "TELROTRA.MENU.MainMenuPage");
+            return d;
+        }
+
+        // A screen opened from its main menu and sub-menu captions; waits for the class named by code.
+        public static Device.Device OpenScreen(string mainMenu, string subMenu, string code, string whDiv = "자재")
+        {
+            var d = Login(whDiv);
+            d.Tap(mainMenu);
+            At(d, "TELROTRA.MENU.SubMenuPage");
+            System.Threading.Thread.Sleep(200);
+            d.Tap(subMenu);
+            At(d, "TELROTRA." + code.Substring(0, 2) + "." + code);
+            return d;
+        }
+    }
+}
