@@ -1,6 +1,5 @@
 using DevExpress.XamarinForms.DataGrid;
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
