@@ -1,9 +1,7 @@
-using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Rg.Plugins.Popup.Services;
 using TELROTRA.Interfaces;
 using Xamarin.Forms;
 
@@ -25,6 +23,7 @@ namespace TELROTRA.Droid
         {
             base.OnCreate(savedInstanceState);
 
+            Rg.Plugins.Popup.Popup.Init(this);
             Forms.Init(this, savedInstanceState);
             DependencyService.Register<IDroidService, DroidService>();
             RegisterReceiver(new ScanBroadcastReceiver(ScanExtras), new IntentFilter(ScanAction));
@@ -37,11 +36,7 @@ namespace TELROTRA.Droid
         /// </summary>
         public override void OnBackPressed()
         {
-            var popup = PopupNavigation.Instance.PopupStack.LastOrDefault();
-            if (popup == null)
-                base.OnBackPressed();
-            else if (!popup.SendBackButtonPressed())
-                PopupNavigation.Instance.RemovePageAsync(popup);
+            Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed);
         }
     }
 }

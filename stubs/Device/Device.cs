@@ -111,7 +111,8 @@ namespace TELROTRA.Device
                 foreach (var f in Fields(page.GetType()))
                 {
                     if (!(f.GetValue(page) is View v) || !named.Add(v) || !Shown(v) || v is Layout) continue;
-                    sb.Append("\n  " + f.Name + " (" + v.GetType().Name + "): " + ValueOf(v) + (v.IsFocused ? " [focused]" : ""));
+                    sb.Append("\n  " + f.Name + " (" + v.GetType().Name + "): " + ValueOf(v) + (v.IsFocused ? " [focused]" : "")
+                        + (v is TextEdit t && t.IsEndIconVisible && t.EndIcon != null ? " [icon]" : ""));
                     if (v is DataGridView g) AppendRows(sb, g);
                 }
                 var buttons = Tree(page).Where(e => !named.Contains(e) && Shown(e) && (e is SimpleButton || e is Button)).Select(ValueOf).Where(s => !string.IsNullOrEmpty(s));
@@ -143,6 +144,14 @@ namespace TELROTRA.Device
         public void Tap(string name) => OnMain(() =>
         {
             NoDialog();
+            if (name.EndsWith(".icon"))
+            {
+                // The icon at the end of an edit (the camera scan icon).
+                var edit = Locate(name.Substring(0, name.Length - 5), true).view as TextEdit;
+                if (edit?.IsEndIconVisible != true || edit.EndIcon == null) throw new ArgumentException(name + " is not shown");
+                edit.RaiseEndIconClicked();
+                return 0;
+            }
             var (view, grid, row) = Locate(name, true);
             if (grid != null) { grid.RaiseTap(row); return 0; }
             if (TouchEffect.GetCommand(view) != null) TouchEffect.Touch(view);
@@ -287,6 +296,7 @@ namespace TELROTRA.Device
                 case CheckEdit c: return (c.Label ?? "") + (c.IsChecked == true ? " [x]" : " [ ]");
                 case CheckBox c: return c.IsChecked ? "[x]" : "[ ]";
                 case DataGridView g: return g.GetRows().Count + " rows";
+                case SimpleButton b when string.IsNullOrEmpty(b.Text): return (b.Icon as FileImageSource)?.File; // icon-only: its icon's name
                 case null: return null;
             }
             return e.GetType().GetProperty("Text")?.GetValue(e) as string;

@@ -115,7 +115,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         XApplication application;
         VisualElement focused;
-        readonly HashSet<Element> attached = new HashSet<Element>();
+        readonly System.Runtime.CompilerServices.ConditionalWeakTable<Element, object> attached = new System.Runtime.CompilerServices.ConditionalWeakTable<Element, object>();
         readonly List<Page> shown = new List<Page>(); // pages and popups on screen, the top one last
 
         // The page the screen shows under any popup: the main page, or its navigation's current page.
@@ -178,11 +178,12 @@ namespace Xamarin.Forms.Platform.Android
         // can take focus, and a navigation page's pushes and pops change which page appears.
         void Attach(Element e)
         {
-            if (!attached.Add(e)) return;
+            if (attached.TryGetValue(e, out _)) return;
+            attached.Add(e, null);
             if (e is Page page)
             {
                 page.IsPlatformEnabled = true;
-                page.DescendantAdded += (s, a) => Attach(a.Element);
+                page.DescendantAdded += (s, a) => RunOnUiThread(() => Attach(a.Element));
             }
             if (e is VisualElement v)
             {

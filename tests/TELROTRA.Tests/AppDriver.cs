@@ -33,6 +33,13 @@ namespace TELROTRA.Tests
             return device;
         }
 
+        // Ends the app and starts it again on the same preferences.
+        public static Device.Device Relaunch()
+        {
+            device.Restart();
+            return device;
+        }
+
         // Waits for the page and for the app to settle.
         public static void At(Device.Device d, string page)
         {
