@@ -50,7 +50,12 @@ namespace TELROTRA.Tests
         // The main menu, logged in as ADMIN in the materials warehouse division.
         public static Device.Device Login(string whDiv = "자재")
         {
-            var d = Launch("SERIAL=PDA-0001");
+            return Login(Launch("SERIAL=PDA-0001"), whDiv);
+        }
+
+        // Logs in on the login page that d is opening.
+        public static Device.Device Login(Device.Device d, string whDiv = "자재")
+        {
             At(d, "TELROTRA.LoginPage");
             d.Pick("WH_DIV", whDiv);
             d.Type("ID", "ADMIN");
@@ -63,7 +68,12 @@ namespace TELROTRA.Tests
         // A screen opened from its main menu and sub-menu captions; waits for the class named by code.
         public static Device.Device OpenScreen(string mainMenu, string subMenu, string code, string whDiv = "자재")
         {
-            var d = Login(whDiv);
+            return OpenScreen(mainMenu, subMenu, code, Login(whDiv));
+        }
+
+        // The same from the main menu where d stands.
+        public static Device.Device OpenScreen(string mainMenu, string subMenu, string code, Device.Device d)
+        {
             d.Tap(mainMenu);
             At(d, "TELROTRA.MENU.SubMenuPage");
             System.Threading.Thread.Sleep(200);
