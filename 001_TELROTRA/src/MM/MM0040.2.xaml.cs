@@ -1,9 +1,6 @@
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
-using TELROTRA.DataHelper;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using DevExpress.XamarinForms.Editors;
 
 
 namespace TELROTRA.MM
