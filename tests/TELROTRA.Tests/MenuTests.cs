@@ -13,7 +13,7 @@ namespace TELROTRA.Tests
             AppDriver.At(d, "TELROTRA.MENU.SubMenuPage");
             int from = d.LogCount;
             System.Threading.Thread.Sleep(200);
-            d.Tap("자재입고확정");
+            d.Tap("미등록화면");
             Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.EndsWith("/ Exception")), d.Alert);
             d.Answer(true);
             Assert.Equal("TELROTRA.MENU.SubMenuPage", d.PageName);
