@@ -43,12 +43,12 @@ namespace TELROTRA.MM
                 else
                 {
                     // With no entry focused, length alone routes the scan: ten characters or fewer
-                    // is taken as a location and fills LOC_CD, anything longer is taken as a lot
-                    // number, e.g. a 12-character code lands in LOTNO.
+                    // is taken as the target location and fills M_LOC_CD, anything longer is taken
+                    // as a lot number, e.g. a 12-character code lands in LOTNO.
                     if (ReaderData.Length <= 10)
                     {
-                        LOC_CD.Text = ReaderData;
-                        LOC_CD.SelectAll();
+                        M_LOC_CD.Text = ReaderData;
+                        M_LOC_CD.SelectAll();
                     }
                     else
                     {

@@ -3,7 +3,6 @@ using Rg.Plugins.Popup.Pages;
 using System;
 using System.Data;
 using System.Threading.Tasks;
-using TELROTRA.Classes;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

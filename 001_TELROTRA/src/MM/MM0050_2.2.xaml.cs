@@ -1,7 +1,5 @@
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.Data;
 using TELROTRA.Effects;
-using TELROTRA.Global;
 using TELROTRA.Resx;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
@@ -12,6 +10,11 @@ namespace TELROTRA.MM
 {
     public partial class MM0050_2 : ContentPage
     {
+        Label TITLE, WH_TITLE;
+        TextEdit LOTNO, QTY, R_QTY, ITEMCD, ITEMNM, M_LOC_CD;
+        ComboBoxEdit WH_CD, LOC, M_WH_CD;
+        SimpleButton BUTTON_OK;
+
         /// <summary>
         /// Builds the page in code; each named field is assigned before its event handler can fire.
         /// </summary>
@@ -179,7 +182,7 @@ namespace TELROTRA.MM
 
             R_QTY = CreateTextEdit(null, 0);
             Grid.SetColumn(R_QTY, 1);
-            MakeReadOnly(R_QTY);
+            R_QTY.Keyboard = Keyboard.Numeric;
             quantityGrid.Children.Add(R_QTY);
 
             formGrid.Children.Add(quantityGrid);

@@ -1,11 +1,8 @@
 using Xamarin.Forms;
-using TELROTRA.Models;
 using static TELROTRA.MM.MM0051;
 using static TELROTRA.MM.MM0050;
 using System.Net.Http;
 using System.Net.Http.Headers;
-
-using DevExpress.XamarinForms.Editors;
 
 namespace TELROTRA.MM
 {

@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 namespace TELROTRA.MM
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("MM\\MM0051.xaml")]
     public partial class MM0051 : ContentPage
     {
         public List<TextEdit> TextEditList = new List<TextEdit>();
@@ -90,7 +89,7 @@ namespace TELROTRA.MM
         {
             try
             {
-                await GetLOTNO_INFO(B_LOTNO.Text.ToUpper(), "A");
+                await GetLOTNO_INFO(A_LOTNO.Text.ToUpper(), "A");
                 // In auto mode the lot change is sent right after the second scan, using the QTY
                 // that the latest lot lookup filled in.
                 if (CHECK_AUTO.IsChecked == true)
