@@ -1,6 +1,3 @@
-using DevExpress.XamarinForms.DataGrid;
-using DevExpress.XamarinForms.Editors;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,16 +1,7 @@
-using BarcodeScanner.Mobile;
-using DevExpress.XamarinForms.Editors;
-using TELROTRA.Class;
-using TELROTRA.MM.POP;
-using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Pages;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MM
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MM0071 : ContentPage
 	{
 		/// <summary>
