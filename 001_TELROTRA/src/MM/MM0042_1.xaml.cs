@@ -11,7 +11,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.Xaml;
-using static TELROTRA.MM.MM0006;
 
 namespace TELROTRA.MM
 {

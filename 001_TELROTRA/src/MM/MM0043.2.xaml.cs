@@ -1,5 +1,3 @@
-using GH_Library;
-using static GH_Library.CommonFunction;
 
 using Xamarin.Forms;
 using DevExpress.XamarinForms.DataGrid;

@@ -117,9 +117,9 @@ namespace TELROTRA.MM
                             await GetORD_DETAIL(ORDERNO.Text.ToUpper());
                         }
 
-                        // If the popup returns a customer, it overwrites the vendor name that
-                        // GetORD_ORDERNO may have just set.
-                        if (result.ContainsKey("CUST"))
+                        // The customer of the picked order overwrites the vendor name that
+                        // GetORD_ORDERNO may have just set; without a picked order it is ignored.
+                        if (result.ContainsKey("ORDERNO") && result.ContainsKey("CUST"))
                         {
                             VEND_NAME.Text = result["CUST"];
                         }

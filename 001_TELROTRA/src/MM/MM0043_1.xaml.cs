@@ -55,8 +55,10 @@ namespace TELROTRA.MM
                 if (!string.IsNullOrEmpty(data.ORDERNO))
                 {
                     // Dictionary.Add throws if ORDERNO is already present, so this runs once per
-                    // showing. With no selection, only CUST is returned.
+                    // showing. The selected order's customer goes with it; with no selection, only
+                    // the last row's CUST is returned and MM0043 ignores it.
                     result.Add("ORDERNO", data.ORDERNO);
+                    result["CUST"] = data.CUST;
                 }
             }
 
@@ -137,8 +139,8 @@ namespace TELROTRA.MM
 
                 tables.Add(tableData);
 
-                // CUST is overwritten on every row, so it ends up holding the last row's customer,
-                // not the selected order's. With no rows, CUST is never added.
+                // CUST is overwritten on every row, so it ends up holding the last row's customer
+                // until BackButton_Clicked sets the selected order's. With no rows, CUST is never added.
                 if (!result.ContainsKey("CUST"))
                 {
                     result.Add("CUST", tableData.CUST);

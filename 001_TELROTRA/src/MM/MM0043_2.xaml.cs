@@ -1,4 +1,3 @@
-using TELROTRA.Common.Models;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.ObjectModel;

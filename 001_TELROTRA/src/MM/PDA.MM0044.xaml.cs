@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
 using DevExpress.XamarinForms.Editors;
-using PDA;
 using TELROTRA.Data;
 
 namespace TELROTRA.MM
