@@ -1,7 +1,6 @@
 using BarcodeScanner.Mobile;
 using DevExpress.XamarinForms.Editors;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MM
 {
