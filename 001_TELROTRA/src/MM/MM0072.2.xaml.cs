@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.CommunityToolkit.Extensions;
 using BarcodeScanner.Mobile;
 using DevExpress.XamarinForms.DataGrid;
-using Xamarin.Essentials;
 
 
 namespace TELROTRA.MM
