@@ -47,6 +47,23 @@ namespace TELROTRA.Tests
         }
 
         [Fact]
+        public void CancelTakesTheIssueBackAndReloadsTheLines()
+        {
+            var d = Open("지시라인출고", "MM0072");
+            d.Scan("20240502001");
+            Assert.True(d.WaitFor(() => d.Text("TABLE") == "2 rows"), d.Show());
+            d.Settle();
+            d.Tap("와셔 8");
+            d.Type("LOTNO", "L240501-0007");
+            Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == "1"), d.Show());
+            Assert.Contains("RM-1003 | 와셔 8 | 2000 | 1000 | 1", d.Show());
+            d.Pick("PROC_DIV", "취소");
+            d.Type("LOTNO", "L240501-0007");
+            Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == "0"), d.Show());
+            Assert.True(d.WaitFor(() => d.Show().Contains("RM-1003 | 와셔 8 | 2000 | 0 | 1")));
+        }
+
+        [Fact]
         public void MiscellaneousIssueOfAScannedLot()
         {
             var d = Open("기타출고", "MM0073");
