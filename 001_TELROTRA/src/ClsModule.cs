@@ -171,12 +171,12 @@ namespace TELROTRA
             GfCheckDataSet(await ExecuteDBWebService_PDA(aProcName, vParamName, vParamValue, null));
         }
 
-        public static void GpMsgBox(string title, string msg)
+        public static void GpMsgBox(string title, string FunctionName)
         {
             try
             {
                 GpPlaySound(Sound.NG);
-                DisplayAlert(title, msg);
+                DisplayAlert(title, FunctionName);
             }
             catch (Exception e)
             {

@@ -1,17 +1,10 @@
-using DevExpress.XamarinForms.DataGrid;
-using DevExpress.XamarinForms.Editors;
 using DevExpress.XamarinForms.Navigation;
-using TELROTRA.Common;
-using TELROTRA.Popup;
 using TELROTRA.Resx;
-using Plugin.BarcodeScanner.Mobile;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MM
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MM0080_1 : ContentPage
     {
         /// <summary>

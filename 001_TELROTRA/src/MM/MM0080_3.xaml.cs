@@ -11,9 +11,7 @@ using DevExpress.XamarinForms.Editors;
 
 using static TELROTRA.MM.MM0080_2;
 using TELROTRA.Resx;
-using static TELROTRA.InventoryManager;
 
-using static TELROTRA.MM.MM0001;
 using BarcodeScanner.Mobile;
 
 namespace TELROTRA.MM

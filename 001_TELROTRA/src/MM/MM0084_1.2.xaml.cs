@@ -1,21 +1,15 @@
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using TELROTRA.Resx;
-using TELROTRA.Api;
-using TELROTRA.Api.Data;
-using TELROTRA.Api.Data.Entity;
 using TELROTRA.Data;
 using TELROTRA.Effects;
 using DevExpress.XamarinForms.Editors;
 using DevExpress.XamarinForms.DataGrid;
-using TELROTRA.Class;
 using System.Net.Http;
 using Rg.Plugins.Popup.Extensions;
 using TELROTRA.POPUP;
 
 namespace TELROTRA.MM
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MM0084_1 : ContentPage
     {
         private Label TITLE;
@@ -185,7 +179,7 @@ namespace TELROTRA.MM
 
             QTY = CreateTextEdit(AppResources.QTY);
             Grid.SetRow(QTY, 3);
-            QTY.IsReadOnly = true;
+            QTY.Keyboard = Keyboard.Numeric;
             QTY.ClearIconVisibility = IconVisibility.Never;
             body.Children.Add(QTY);
 
@@ -259,6 +253,7 @@ namespace TELROTRA.MM
                 VerticalContentAlignment = TextAlignment.Center
             });
             tableGrid.Children.Add(TABLE);
+            TABLE.Tap += TABLE_Selected;
             body.Children.Add(tableGrid);
 
             // Footer

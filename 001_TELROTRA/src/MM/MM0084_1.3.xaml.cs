@@ -1,8 +1,5 @@
-using DevExpress.XamarinForms.DataGrid;
-using DevExpress.XamarinForms.Editors;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MM
 {

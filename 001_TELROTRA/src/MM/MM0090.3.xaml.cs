@@ -1,11 +1,8 @@
 using DevExpress.XamarinForms.DataGrid;
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.FN;
 using Rg.Plugins.Popup.Services;
-using TELROTRA.Interface;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TELROTRA.Statics;
 using Xamarin.Essentials;
 
 namespace TELROTRA.MM
