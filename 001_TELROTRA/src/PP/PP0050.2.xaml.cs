@@ -1,10 +1,5 @@
-using TELROTRA.DA;
-using System.Data;
 using Xamarin.Forms;
-using TELROTRA.Common.Configurations;
-using Rg.Plugins.Popup.Extensions;
 using DataTable = System.Data.DataTable;
-using TELROTRA.Common.Utils;
 using Xamarin.Essentials;
 
 namespace TELROTRA.PP

@@ -10,7 +10,6 @@ using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TELROTRA.Data;
-using TELROTRA.Popup;
 using TELROTRA.PP;
 
 namespace TELROTRA.PP

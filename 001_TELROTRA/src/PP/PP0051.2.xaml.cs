@@ -1,14 +1,11 @@
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Extensions;
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.Models;
 using TELROTRA.Effects;
 using TELROTRA.Resx;
 
 namespace TELROTRA.PP
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PP0051 : ContentPage
     {
         private Label TITLE;

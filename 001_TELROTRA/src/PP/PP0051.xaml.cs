@@ -12,8 +12,6 @@ using BarcodeScanner.Mobile;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Pages;
-using TELROTRA.Popup;
-using TELROTRA.PH;
 
 namespace TELROTRA.PP
 {
@@ -210,7 +208,7 @@ namespace TELROTRA.PP
 
                 string ProcName = "PDA_PP0051_PROCESS_SAL";
                 string[] Params = new string[7] { "COCD", "PLANT_CD", "WH_CD", "LOC_CD", "LOTNO", "USER_ID", "LANG_SET" };
-                object[] ParamValue = new object[7] { Global_Variable.Cocd, Global_Variable.PlantCd, oData, LOC_CD.Text.ToUpper(), LOTNO.Text.ToUpper(), Global_Variable.gsUserID, Global_Variable.gsLangSet };
+                object[] ParamValue = new object[7] { Global_Variable.Cocd, Global_Variable.PlantCd, oData.CODE, LOC_CD.Text.ToUpper(), LOTNO.Text.ToUpper(), Global_Variable.gsUserID, Global_Variable.gsLangSet };
 
                 DataSet ds = await ClsModule.ExecuteDBWebService_PDA(ProcName, Params, ParamValue, null);
                 if (ClsModule.GfCheckDataSet(ds))

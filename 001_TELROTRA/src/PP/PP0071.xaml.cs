@@ -19,6 +19,10 @@ namespace TELROTRA.PP
         /// lands in the location field.
         /// </summary>
         public List<TextEdit> TextEditList = new List<TextEdit>();
+        Label TITLE, WH_TITLE, WORKTOTAL;
+        ComboBoxEdit PROC_DIV, ITEMCD, LINE_WH, LINE_CD;
+        TextEdit LOC_CD, ITEMNM, UNIT_QTY, BOX_QTY;
+        SimpleButton BUTTON_OK;
 
         public PP0071()
         {

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using System.Data;
 using BarcodeScanner.Mobile;
 using Xamarin.Forms.PlatformConfiguration;
-using TELROTRA.Models;
 
 namespace TELROTRA.PP
 {
