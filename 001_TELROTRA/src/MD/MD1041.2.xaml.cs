@@ -1,72 +1,19 @@
 using DevExpress.XamarinForms.DataGrid;
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.DataModels;
-using TELROTRA.Models;
 using TELROTRA.Resx;
-using TELROTRA.Services;
-using TELROTRA.View;
-using TELROTRA.View.PopUp;
-using TELROTRA.ViewModels;
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MD
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MD1041 : ContentPage
     {
-        public MD1041()
-        {
-            // This must run first, because it creates CHK_DIV, MOLD_CD, MOLD_NM, PROC_DATE and
-            // JUDGMENT, which the lines below fill in.
-            InitializeComponent();
-
-            // The first check-type entry differs by device: phones get "0.Check", all other idioms
-            // get "L.Check". The three entries after it are the same everywhere.
-            if (Device.Idiom == TargetIdiom.Phone)
-                CHK_DIV.Items.Add("0.Check");
-            else
-                CHK_DIV.Items.Add("L.Check");
-
-            CHK_DIV.Items.Add("1.1Check");
-            CHK_DIV.Items.Add("2.1st Prod");
-            CHK_DIV.Items.Add("3.Mass Prod");
-
-            MOLD_CD.Text = "";
-            MOLD_NM.Text = "";
-            PROC_DATE.Date = DateTime.Now;
-
-            // Judgment labels also depend on the idiom: phones use "0."/"1." prefixes, others
-            // "G."/"R.".
-            if (Device.Idiom == TargetIdiom.Phone)
-            {
-                JUDGMENT.Items.Add("0.Pass");
-                JUDGMENT.Items.Add("1.Fail");
-            }
-            else
-            {
-                JUDGMENT.Items.Add("G.Pass");
-                JUDGMENT.Items.Add("R.Fail");
-            }
-
-            if (Device.Idiom == TargetIdiom.Desktop)
-            {
-                MOLD_CD.Effects.Add(new Effects.NoKeyboardEffect());
-            }
-        }
-
-        protected override bool OnBackButtonPressed()
-        {
-            // Base handling takes priority; then PopoutService gets a chance. Returning false lets
-            // normal back navigation proceed.
-            if (base.OnBackButtonPressed())
-                return true;
-
-            if (PopoutService.Instance.PopIn(this)) return true;
-
-            return false;
-        }
+        // The views the code-built InitializeComponent below assigns.
+        Label TITLE, WH_TITLE;
+        ComboBoxEdit CHK_DIV, JUDGMENT;
+        TextEdit MOLD_CD, MOLD_NM;
+        DateEdit PROC_DATE;
+        DataGridView TABLE;
 
         /// <summary>
         /// The cast throws if the key is missing or holds another type.

@@ -1,6 +1,5 @@
 #pragma warning disable CS0108 // 멤버가 상속된 멤버를 숨깁니다. new 키워드가 없습니다.
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MD
 {

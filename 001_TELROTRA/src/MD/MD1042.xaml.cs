@@ -1,10 +1,4 @@
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.DataModels;
-using TELROTRA.Models;
-using TELROTRA.Services;
-using TELROTRA.View;
-using TELROTRA.View.PopUp;
-using TELROTRA.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

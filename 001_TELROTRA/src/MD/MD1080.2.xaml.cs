@@ -7,19 +7,13 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DevExpress.XamarinForms.DataGrid; // Data Grid
-using TELROTRA.CM;
 using TELROTRA.Resx;
-using TELROTRA.Class;
 using TELROTRA.Effects;
 
 namespace TELROTRA.MD 
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MD1080 : ContentPage
     {
-        ClassLib ClassLib = new ClassLib();
-        Common Common = new Common();
-        ClassMain ClassMain = new ClassMain();
 
         string PROCDATE = string.Empty;
         string WORKID = string.Empty;
@@ -34,21 +28,6 @@ namespace TELROTRA.MD
         TextEdit S_TIME;
         TextEdit E_TIME;
         DataGridView TABLE;
-
-        public MD1080()
-        {
-            try
-            {
-                InitializeComponent();
-
-                NavigationPage.SetHasNavigationBar(this, false);
-                BackgroundColor = (Color)Application.Current.Resources["AppBackgroundColor"];
-            }
-            catch (Exception err)
-            {
-                DisplayAlert("Alert", err.Message, "OK");
-            }
-        }
 
         #region ▣ 0.화면부
 
@@ -301,6 +280,11 @@ namespace TELROTRA.MD
             };
             saveButton.Clicked += Save_Clicked;
             Grid.SetColumn(saveButton, 1);
+            // Spare parts used on the repair (MD1080_1); no resource key names them.
+            var sperButton = new SimpleButton { HorizontalOptions = LayoutOptions.FillAndExpand, CornerRadius = 10, Text = "SPARE",
+                BackgroundColor = GetResource<Color>("MenuButtonColor"), TextColor = GetResource<Color>("MenuTextColor") };
+            sperButton.Clicked += Sper_Clicked;
+            Grid.SetColumn(sperButton, 2);
 
             var buttonGrid = new Grid
             {
@@ -308,9 +292,10 @@ namespace TELROTRA.MD
                 ColumnDefinitions =
                 {
                     new ColumnDefinition { Width = GridLength.Star },
+                    new ColumnDefinition { Width = GridLength.Star },
                     new ColumnDefinition { Width = GridLength.Star }
                 },
-                Children = { deleteButton, saveButton }
+                Children = { deleteButton, saveButton, sperButton }
             };
             Grid.SetRow(buttonGrid, 8);
 
@@ -377,310 +362,6 @@ namespace TELROTRA.MD
         {
             return (T)Application.Current.Resources[key];
         }
-        #endregion
-
-        #endregion
-
-        #region ▣ 1.함수부
-
-        #region ◈ 함수 : Sub_Save
-        private async void Sub_Save()
-        {
-            bool actResult = await DisplayAlert("Alert", $"{EQUIP_CD.Text} {AppResources.ASK_SAVE}", AppResources.OK, AppResources.CANCEL);
-
-            if(actResult)
-            {
-                // The check comes after the confirmation, so the prompt can show an empty mould
-                // code before this rejects it.
-                if (EQUIP_CD.Text == "" || EQUIP_CD.Text == null)
-                {
-                    await DisplayAlert("Alert", AppResources.NO_EQUIPCD, "OK");
-                    return;
-                }
-
-                ClassMain.Fnt_P_UserLoop();
-
-                IEnumerable<CElement> AcceptDetailGetElements()
-                {
-                    var Element = new List<CElement>();
-
-                    Element.Add(new CElement
-                    {
-                        WORKID = WORKID
-                      , PROC_DATE = PROCDATE.Trim()
-                      , EQUIP_CD = EQUIP_CD.Text.Trim()
-                    });
-
-                    return Element;
-                }
-
-                // The save sends the same work id, date and mould code as the search, through the
-                // S02 procedure instead of S01.
-                var repAcceptDetail = ClassLib.ComReSQLExecute("SP_MD_TELROTRA_PROD_HOLIDAY_S02", AcceptDetailGetElements());
-
-                if (repAcceptDetail.executeResultKind == eExecuteResultKind.Success)
-                {
-                    // After a successful save the grid is reloaded, then the success message below
-                    // is shown; every other result returns before it.
-                    Sub_Search();
-                }
-                else if (repAcceptDetail.executeResultKind == eExecuteResultKind.Failure)
-                {
-                    await DisplayAlert("Alert", AppResources.CONNECT_FAILED, "OK");
-                    return;
-                }
-                else if (repAcceptDetail.executeResultKind == eExecuteResultKind.NotFound)
-                {
-                    await DisplayAlert("Alert", AppResources.NOTFOUND, "OK");
-                    return;
-                }
-                else
-                {
-                    await DisplayAlert("Alert", AppResources.NODATAFOUND, "OK");
-                    return;
-                }
-
-                await DisplayAlert("Alert", AppResources.SENDOK, "OK");
-            }
-        }
-        #endregion
-
-        #region ◈ 함수 : Sub_Search
-        private void Sub_Search()
-        {
-            // The grid is emptied first so stale rows do not stay visible if the reload fails.
-            TABLE.ItemsSource = null;
-            ClassMain.Fnt_P_UserLoop();
-
-            var args = EventArgs.Empty;
-            // Refreshing goes through the date handler so PROCDATE is recomputed from the picker
-            // before the search runs.
-            DATE_SelectionChanged(PROC_DATE, args);
-        }
-        #endregion
-
-        #endregion
-
-        #region ▣ 2.이벤트부
-
-        #region ◈ 버튼 이벤트
-
-
-        #region ▶ Scanner_Clicked
-        private async void Scanner_Clicked(object sender, EventArgs e)
-        {
-            // "1080" tells the scanner page which screen it was opened from.
-            await Navigation.PushAsync(new TELROTRA.MD.MD1050("1080"));
-        }
-        #endregion
-
-        #region ▶ Search_Clicked
-        private async void Search_Clicked(object sender, EventArgs e)
-        {
-            // Trimming first means a code of only spaces counts as empty and is rejected below.
-            EQUIP_CD.Text = EQUIP_CD.Text?.Trim();
-            PROCDATE = PROCDATE.Trim();
-            WORKID = WORKID.Trim();
-
-            if (EQUIP_CD.Text == "" || EQUIP_CD.Text == null)
-            {
-                await DisplayAlert("Alert", AppResources.NO_EQUIPCD, "OK");
-                return;
-            }
-
-            if (PROCDATE == "" || PROCDATE == null)
-            {
-                await DisplayAlert("Alert", AppResources.NO_PROCDATE, "OK");
-                return;
-            }
-
-            ClassMain.Fnt_P_UserLoop();
-
-            IEnumerable<CElement> AcceptDetailGetElements()
-            {
-                var Element = new List<CElement>();
-
-                Element.Add(new CElement
-                {
-                    WORKID = WORKID
-                   ,
-                    PROC_DATE = PROCDATE.Trim()
-                   ,
-                    EQUIP_CD = EQUIP_CD.Text.Trim()
-                });
-
-                return Element;
-            }
-
-            // Every search sends one element carrying the current work id, date and mould code.
-            var repAcceptDetail = ClassLib.ComReSQLExecute("SP_MD_TELROTRA_PROD_HOLIDAY_S01", AcceptDetailGetElements());
-
-            if (repAcceptDetail.executeResultKind == eExecuteResultKind.Success)
-            {
-                var VGetAcceptResultMeta = repAcceptDetail.Element.ToList();
-
-                // A successful call with no rows clears the title and grid without a message,
-                // unlike the failure branches.
-                if (VGetAcceptResultMeta.Count > 0)
-                {
-                    // The title names the mould only when rows came back, so an empty title means
-                    // no result is shown.
-                    TITLE.Text = EQUIP_CD.Text + AppResources.SEARORD;
-
-                    TABLE.ItemsSource = VGetAcceptResultMeta;
-                }
-                else
-                {
-                    TITLE.Text = "";
-
-                    TABLE.ItemsSource = null;
-
-                }
-            }
-            else if (repAcceptDetail.executeResultKind == eExecuteResultKind.Failure)
-            {
-                TITLE.Text = "";
-
-                TABLE.ItemsSource = null;
-
-                await DisplayAlert("Alert", AppResources.CONNECT_FAILED, "OK");
-                return;
-            }
-            else if (repAcceptDetail.executeResultKind == eExecuteResultKind.NotFound)
-            {
-                TITLE.Text = "";
-
-                TABLE.ItemsSource = null;
-
-                await DisplayAlert("Alert", AppResources.NOTFOUND, "OK");
-                return;
-            }
-            else
-            {
-                TITLE.Text = "";
-
-                TABLE.ItemsSource = null;
-
-                await DisplayAlert("Alert", AppResources.NODATAFOUND, "OK");
-                return;
-            }
-        }
-        #endregion
-
-        #region ▶ Save_Clicked
-        private void Save_Clicked(object sender, EventArgs e)
-        {
-            Sub_Save();
-        }
-        #endregion
-
-        #region ▶ Delete_Clicked
-        private async void Delete_Clicked(object sender, EventArgs e)
-        {
-        }
-        #endregion
-
-        #region ▶ BackButton_Clicked
-        private async void BackButton_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                string userid = Preferences.Get("user", "");
-
-                // 유효기간  1시간
-                // 환경에따라 셋팅.
-                // 서버타임기준으로 조정. 
-                DateTime lastpagetime = Preferences.Get("lasttime", DateTime.Now);
-                // Server time is the reference so a wrong device clock cannot stretch or cut short
-                // the one-hour window.
-                DateTime servernow = await ClassLib.Fnt_FindServerTime();
-
-
-                // 현재보다. 1시간 이전기록.
-                if (lastpagetime > servernow.AddHours(-1))
-                {
-                    Preferences.Set("user", userid);
-                    Preferences.Set("lasttime", servernow);
-                }
-
-                await Navigation.PopAsync();
-            }
-            catch (Exception ex)
-            {
-                await DisplayAlert("Error", ex.Message, "Ok");
-                return;
-            }
-        }
-        #endregion
-
-        #region ▶ Menu_Clicked
-        private async void Menu_Clicked(object sender, EventArgs e)
-        {
-            await Navigation.PushAsync(new TELROTRA.MN.MN0010());
-        }
-        #endregion
-
-        #endregion
-
-        #region ◈ 기타 이벤트
-        #region ▶ EQUIP_CD_Completed
-        /// <summary>
-        /// Pressing enter or finishing a scan in the code box runs the same search as the button.
-        /// </summary>
-        private void EQUIP_CD_Completed(object sender, EventArgs e)
-        {
-            var args = EventArgs.Empty;
-            Search_Clicked(sender, args);
-        }
-        #endregion
-
-        #region ▶ DATE_SelectionChanged
-        private void DATE_SelectionChanged(object sender, EventArgs e)
-        {
-            try
-            {
-
-                // PROCDATE is rebuilt from the picker on every change, as yyyyMMdd, e.g. 5 March
-                // 2024 becomes "20240305"; Search_Clicked rejects an empty PROCDATE, so no search
-                // runs until this handler has filled it.
-                DateTime dt = Convert.ToDateTime(PROC_DATE.Date);
-
-                PROCDATE = dt.ToString("yyyyMMdd");
-
-                var args = EventArgs.Empty;
-                // Changing the date searches again straight away, so the grid always matches the
-                // picked date once a mould code is entered.
-                Search_Clicked(sender, args);
-
-            }
-            catch (Exception Exp)
-            {
-            }
-        }
-        #endregion
-
-        #region ▶ DWTMCD_SelectionChanged
-        private async void DWTMCD_SelectionChanged(object sender, EventArgs e)
-        {
-           
-        }
-        #endregion
-
-        #region ▶ TABLE_Selected
-        private async void TABLE_Selected(object sender, DevExpress.XamarinForms.DataGrid.DataGridGestureEventArgs e)
-        {
-            try
-            {
-                var item = e.Item as CElement;
-
-            }
-            catch (Exception Exp)
-            {
-            }
-        }
-        #endregion
-
-
         #endregion
 
         #endregion

@@ -1,14 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.Extensions;
-using TELROTRA.Class;
 using DevExpress.XamarinForms.DataGrid;
 using static TELROTRA.MainPage;
-using TELROTRA.Class.Net.Http;
 using DevExpress.XamarinForms.Editors;
 using Xamarin.Forms.PlatformConfiguration;
-using TELROTRA.Class.Scan;
 using System.Net.Http.Headers;
-using static TELROTRA.Class.CommonFunction.CommonFunction;
 using Xamarin.Essentials;
 using System.Net.Http;
 using Rg.Plugins.Popup.Services;

@@ -1,8 +1,6 @@
 using DevExpress.XamarinForms.DataGrid;
 using DevExpress.XamarinForms.Editors;
 using TELROTRA.Effects;
-using TELROTRA.IF.Model;
-using TELROTRA.IF.Service;
 using TELROTRA.Resx;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
@@ -11,15 +9,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.MD
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MD1080_1 : ContentPage
     {
-        /// <summary>
-        /// Single static instance shared by every MD1080_1 page; state held in it outlives any one
-        /// page and is seen by all of them.
-        /// </summary>
-        private static main m = new main();
-
         private Label TITLE;
         private Label WH_TITLE;
         private ComboBoxEdit WH_CD;
@@ -201,10 +192,12 @@ namespace TELROTRA.MD
             _bodyGrid.Children.Add(ITEMCD);
 
             OUT_QTY = CreateReadOnlyEdit(AppResources.OUTQTY);
+            OUT_QTY.IsReadOnly = false;
             Grid.SetRow(OUT_QTY, 4);
             _bodyGrid.Children.Add(OUT_QTY);
 
             USE_QTY = CreateReadOnlyEdit(AppResources.USEQTY);
+            USE_QTY.IsReadOnly = false;
             Grid.SetRow(USE_QTY, 5);
             _bodyGrid.Children.Add(USE_QTY);
 

@@ -1,6 +1,5 @@
 using Xamarin.Forms;                        // 필수
 using Xamarin.Forms.Xaml;                  // 필수
-using TELROTRA.Models;                          // 필수
 using DevExpress.XamarinForms.Editors;    // 필수
 using DevExpress.XamarinForms.Navigation;   // 필수
 

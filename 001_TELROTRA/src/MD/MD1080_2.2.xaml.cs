@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TELROTRA.BC;
 using DevExpress.XamarinForms.DataGrid;
 using System.Net.Http;
 using Xamarin.Essentials;
@@ -8,7 +7,6 @@ using DevExpress.XamarinForms.Editors;
 
 namespace TELROTRA.MD
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MD1080_2 : ContentPage
     {
         /// <summary>

@@ -10,7 +10,6 @@ using BarcodeScanner.Mobile;
 namespace TELROTRA.MD
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("MD\\MD1080_2.xaml")]
     public partial class MD1080_2 : ContentPage
     {
         /// <summary>
