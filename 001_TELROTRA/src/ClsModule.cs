@@ -423,7 +423,7 @@ namespace TELROTRA
 
         #region DataTable method
 
-        public static DataTable DataViewToTable(DataTable dt, string[] columns)
+        public static DataTable DataViewToTable(DataTable dt, params string[] columns)
         {
 
             return dt.DefaultView.ToTable(false, columns);

@@ -1,14 +1,4 @@
-using System.Net.Http;
-
-using DevExpress.XamarinForms.DataGrid;
-using DevExpress.XamarinForms.DataGrid.Internal;
-using DevExpress.XamarinForms.Editors;
-
 using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Extensions;
-
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.PP
 {

@@ -23,21 +23,5 @@ namespace TELROTRA.PP {
             SAVE = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::DevExpress.XamarinForms.Editors.SimpleButton>(this, "SAVE");
         }
         
-        /// <summary>
-        /// Simple holder pairing an integer index with display text, suitable as a combo box item
-        /// such as a plan sequence entry.
-        /// </summary>
-        public class QTY
-        {
-            public int idx
-            {
-                get;set;
-            }
-
-            public string value
-            {
-                get;set;
-            }
-        }
     }
 }
