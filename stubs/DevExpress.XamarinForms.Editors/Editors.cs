@@ -64,7 +64,7 @@ namespace DevExpress.XamarinForms.Editors
     public class TextEdit : EditorFrameView
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(TextEdit), "",
-            BindingMode.TwoWay, coerceValue: (b, v) => v ?? "");
+            BindingMode.TwoWay, coerceValue: (b, v) => v ?? "", propertyChanged: (b, o, n) => ((TextEdit)b).TextChanged?.Invoke(b, EventArgs.Empty));
         public static readonly BindableProperty EndIconProperty = BP.Of<TextEdit, ImageSource>(nameof(EndIcon));
         public static readonly BindableProperty IsEndIconVisibleProperty = BP.Of<TextEdit, bool>(nameof(IsEndIconVisible), true);
         public static readonly BindableProperty TextHorizontalAlignmentProperty = BP.Of<TextEdit, TextAlignment>(nameof(TextHorizontalAlignment));
@@ -92,6 +92,7 @@ namespace DevExpress.XamarinForms.Editors
 
         public event EventHandler Completed;
         public event EventHandler EndIconClicked;
+        public event EventHandler TextChanged;
 
         /// <summary>Selects the whole text on screen; there is no screen here, so nothing to keep.</summary>
         public void SelectAll() { }

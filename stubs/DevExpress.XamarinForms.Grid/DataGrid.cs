@@ -122,6 +122,14 @@ namespace DevExpress.XamarinForms.DataGrid
         public object Item { get; }
     }
 
+    /// <summary>A button shown when a row is swiped towards its start (EndSwipeItems); a touch raises Tap with the row.</summary>
+    public class SwipeItem : BindableObject
+    {
+        public string Caption { get; set; }
+        public event EventHandler<SwipeItemTapEventArgs> Tap;
+        public void RaiseTap(int rowHandle, object item) => Tap?.Invoke(this, new SwipeItemTapEventArgs(rowHandle, item));
+    }
+
     public class AutoGeneratingColumnEventArgs : EventArgs
     {
         public AutoGeneratingColumnEventArgs(GridColumn column) { Column = column; }
@@ -160,6 +168,7 @@ namespace DevExpress.XamarinForms.DataGrid
         public bool MultiSelectWithTap { get => (bool)GetValue(MultiSelectWithTapProperty); set => SetValue(MultiSelectWithTapProperty, value); }
 
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
+        public IList<SwipeItem> EndSwipeItems { get; } = new List<SwipeItem>();
 
         /// <summary>Index of SelectedItem among the rows; -1 when nothing is selected.</summary>
         public int SelectedRowHandle => SelectedItem == null ? -1 : GetRows().IndexOf(SelectedItem);

@@ -196,6 +196,16 @@ namespace TELROTRA.Device
             return 0;
         });
 
+        // Swipes the grid row showing rowText and touches its swipe button showing caption.
+        public void Swipe(string rowText, string caption) => OnMain(() =>
+        {
+            NoDialog();
+            var (_, grid, row) = Locate(rowText, true);
+            var item = grid?.EndSwipeItems.FirstOrDefault(i => i.Caption == caption) ?? throw new ArgumentException("no swipe button " + caption + " on a row showing " + rowText);
+            item.RaiseTap(row, grid.GetRows()[row]);
+            return 0;
+        });
+
         public void Back() => ActivityThread.BackKey();
 
         // Touches a button of the open alert: yes = its accept button, no = its cancel button.
@@ -229,13 +239,14 @@ namespace TELROTRA.Device
                 case "tap": Tap(rest); break;
                 case "type": Type(First(), Second()); break;
                 case "pick": Pick(First(), Second()); break;
+                case "swipe": Swipe(First(), Second()); break;
                 case "back": Back(); break;
                 case "yes": Answer(true); break;
                 case "no": Answer(false); break;
                 case "camera": Camera(rest); break;
                 case "file": File(rest); break;
                 case "show": return Show();
-                default: throw new ArgumentException("unknown command " + cmd + " (scan, tap, type, pick, back, yes, no, camera, file, show)");
+                default: throw new ArgumentException("unknown command " + cmd + " (scan, tap, type, pick, swipe, back, yes, no, camera, file, show)");
             }
             return null;
         }

@@ -1,5 +1,5 @@
 // The device program: starts the app, then reads one command a line from standard input (scan, tap,
-// type, pick, back, yes, no, camera, file, show) and prints what the device shows as it happens.
+// type, pick, swipe, back, yes, no, camera, file, show) and prints what the device shows as it happens.
 using System;
 using System.Text;
 
