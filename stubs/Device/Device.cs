@@ -200,9 +200,14 @@ namespace TELROTRA.Device
         public void Swipe(string rowText, string caption) => OnMain(() =>
         {
             NoDialog();
-            var (_, grid, row) = Locate(rowText, true);
-            var item = grid?.EndSwipeItems.FirstOrDefault(i => i.Caption == caption) ?? throw new ArgumentException("no swipe button " + caption + " on a row showing " + rowText);
-            item.RaiseTap(row, grid.GetRows()[row]);
+            foreach (var g in Tree(Page).OfType<DataGridView>().Where(Shown))
+            {
+                var rows = g.GetRows();
+                int row = rows.ToList().FindIndex(r => Cells(r).Contains(rowText));
+                var item = g.EndSwipeItems.FirstOrDefault(i => i.Caption == caption);
+                if (row >= 0 && item != null) { item.RaiseTap(row, rows[row]); return 0; }
+            }
+            throw new ArgumentException("no swipe button " + caption + " on a row showing " + rowText);
             return 0;
         });
 
