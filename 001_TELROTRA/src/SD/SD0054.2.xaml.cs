@@ -1,23 +1,15 @@
 using DevExpress.XamarinForms.DataGrid;
 using DevExpress.XamarinForms.Editors;
-using TELROTRA.Class;
 using TELROTRA.Controls;
 using TELROTRA.Effects;
-using TELROTRA.MailBox;
-using TELROTRA.Models;
-using TELROTRA.Models.SD;
-using TELROTRA.Popup;
-using TELROTRA.QM;
 using TELROTRA.Resx;
 using Rg.Plugins.Popup.Extensions;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace TELROTRA.SD
 {
     //출하지시
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SD0054 : ContentPage
     {
         /// <summary>
@@ -34,11 +26,6 @@ namespace TELROTRA.SD
         private CheckEdit CHECK_AUTO;
         private SimpleButton BUTTON_OK;
         private Label WORKTOTAL;
-
-        public SD0054()
-        {
-            InitializeComponent();
-        }
 
         private T GetResource<T>(string key)
         {
@@ -280,6 +267,7 @@ namespace TELROTRA.SD
             footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50) });
+            footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
             CHECK_AUTO = new CheckEdit();
             Grid.SetColumn(CHECK_AUTO, 0);
@@ -318,6 +306,10 @@ namespace TELROTRA.SD
             };
             Grid.SetColumn(WORKTOTAL, 2);
             footerGrid.Children.Add(WORKTOTAL);
+            var confirmButton = new SimpleButton { Text = AppResources.CONFIRM, CornerRadius = new CornerRadius(10) };
+            confirmButton.Clicked += BUTTON_CONFIRM_Clicked;
+            Grid.SetColumn(confirmButton, 3);
+            footerGrid.Children.Add(confirmButton);
 
             bodyGrid.Children.Add(footerGrid);
 

@@ -7,7 +7,6 @@ using System.Data;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static TELROTRA.Class.Delegate_Class;
 using static TELROTRA.Global_Variable;
 
 namespace TELROTRA.SD

@@ -29,11 +29,6 @@ namespace TELROTRA.SD
         private SimpleButton BUTTON_OK;
         private Label WORKTOTAL;
 
-        public SD0055()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Each caller casts the result, so a missing key or a value of another type fails while
         /// the page is being built.
@@ -254,6 +249,7 @@ namespace TELROTRA.SD
             bottomGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             bottomGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             bottomGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50) });
+            bottomGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
             CHECK_AUTO = new CheckEdit();
             Grid.SetColumn(CHECK_AUTO, 0);
@@ -288,6 +284,10 @@ namespace TELROTRA.SD
             WORKTOTAL.HorizontalTextAlignment = TextAlignment.Center;
             WORKTOTAL.VerticalTextAlignment = TextAlignment.Center;
             bottomGrid.Children.Add(WORKTOTAL);
+            SimpleButton confirmButton = new SimpleButton { Text = AppResources.CONFIRM, CornerRadius = new CornerRadius(10) };
+            confirmButton.Clicked += BUTTON_CONFIRM_Clicked;
+            Grid.SetColumn(confirmButton, 3);
+            bottomGrid.Children.Add(confirmButton);
 
             bodyGrid.Children.Add(bottomGrid);
 
@@ -311,238 +311,6 @@ namespace TELROTRA.SD
             column.HorizontalContentAlignment = TextAlignment.Center;
             column.VerticalContentAlignment = TextAlignment.Center;
             TABLE.Columns.Add(column);
-        }
-
-        private async void BackButton_Clicked(object sender, EventArgs e)
-        {
-            Navigation.RemovePage(this);
-        }
-
-        private async void Menu_Clicked(object sender, EventArgs e)
-        {
-            await PopupNavigation.Instance.PushAsync(new Popup.MenuView(this));
-        }
-
-        private void Scanner_Clicked(object sender, EventArgs e)
-        {
-            // The scan page takes a two-item list: the current order number (or "") first, and an
-            // empty second item.
-            var param = new ArrayList();
-            if (DONO.Text != "")
-                param.Add(DONO.Text);
-            else
-                param.Add("");
-
-            param.Add("");
-
-            DisplayAlert("화면 전환", "작업지시번호 스캔하기", "확인");
-
-            App.Current.MainPage.Navigation.PushAsync(new CustomScanPage(param), false);
-        }
-
-        private void ORDER_Clicked(object sender, EventArgs e)
-        {
-            // The placeholder prompt text is treated the same as an empty field.
-            if (DONO.Text == "(버튼 또는 바코드스캔)" || DONO.Text == "")
-            {
-                DisplayAlert("오류", "작업지시번호를 입력해주세요", "확인");
-            }
-            else
-            {
-                NameValueCollection paramCollection = new NameValueCollection();
-                paramCollection.Add("COMPANY_CD", Get.Setting.COMPANY_CD);
-                paramCollection.Add("PLANT_CD", Get.Setting.PLANT_CD);
-                // RESOURCE_CD is the runtime class name, so renaming this class changes what the
-                // server receives.
-                paramCollection.Add("RESOURCE_CD", this.GetType().Name.ToString());
-
-                // seq0 picks the server query: "10" looks up the order lines, "11" checks a lot,
-                // and "2" counts the lots. seq1 is the combo's SelectedIndex, which is -1 when
-                // nothing is chosen.
-                paramCollection.Add("seq0", "10");
-                paramCollection.Add("seq1", PROC_DIV.SelectedIndex.ToString());
-                paramCollection.Add("seq2", DONO.Text);
-                paramCollection.Add("Q_TFTYPECD", "");
-
-                paramCollection.Add("userId", Get.User.USER_ID);
-
-                DataSet stPlanInfoDs = new DataSet();
-                try
-                {
-                    stPlanInfoDs = Get.Data.searchData(paramCollection);
-                }
-                catch
-                {
-                    DisplayAlert("Error", "작업지시번호 조회 실패!", "확인");
-                    return;
-                }
-
-                // The server reports its status in the RESULT_CODE column of the first row of the
-                // first table. Any code containing "success" counts, and the data rows come back
-                // in that same table.
-                if (stPlanInfoDs.Tables[0].Rows[0]["RESULT_CODE"].ToString().Contains("success"))
-                {
-                    // Both branches bind the same rows. VEND_NAME is filled only when automatic
-                    // mode is off, so in auto mode it keeps whatever an earlier lookup set.
-                    if (CHECK_AUTO.IsChecked == true)
-                    {
-                        ((DataGridView)TABLE).ItemsSource = stPlanInfoDs.Tables[0].Rows;
-                    }
-                    else
-                    {
-                        ((DataGridView)TABLE).ItemsSource = stPlanInfoDs.Tables[0].Rows;
-                        VEND_NAME.Text = stPlanInfoDs.Tables[0].Rows[0]["VEND_NAME"].ToString();
-                    }
-
-                    // This runs after the grid is bound and queries by DONO.Text again, so the
-                    // count always follows the number that is in the field now.
-                    calcWorkTotal();
-                }
-                else
-                {
-                    Log.Write.log(this.GetType().Name.ToString(), "SD0055", "작업지시번호 조회 실패");
-                }
-            }
-        }
-
-        private async void BUTTON_OK_Clicked(object sender, EventArgs e)
-        {
-            bool Is_Existed = false;
-
-            // Is_Existed is set here only to suppress the mismatch alert further down. A null or
-            // placeholder lot number never reaches the server.
-            if (LOTNO.Text == null || LOTNO.Text == "(버튼 또는 바코드스캔)")
-            {
-                Is_Existed = true;
-                DisplayAlert("알림", "LOT번호를 스캔해주세요", "확인");
-            }
-            else
-            {
-                NameValueCollection paramCollection = new NameValueCollection();
-                paramCollection.Add("COMPANY_CD", Get.Setting.COMPANY_CD);
-                paramCollection.Add("PLANT_CD", Get.Setting.PLANT_CD);
-                paramCollection.Add("RESOURCE_CD", this.GetType().Name.ToString());
-
-                paramCollection.Add("seq0", "11");
-                paramCollection.Add("seq1", PROC_DIV.SelectedIndex.ToString());
-                paramCollection.Add("seq2", DONO.Text);
-                paramCollection.Add("seq3", LOTNO.Text);
-
-                paramCollection.Add("userId", Get.User.USER_ID);
-
-                DataSet stPlanInfoDs = new DataSet();
-
-                try
-                {
-                    
-                    stPlanInfoDs = Get.Data.searchData(paramCollection);
-                }
-                catch
-                {
-                    DisplayAlert("Error", "SD0055 통신실패!", "확인");
-                    return;
-                }
-
-                // The match is an exact, case-sensitive string comparison against the first
-                // returned row only.
-                if (stPlanInfoDs.Tables[0].Rows[0]["DOLOTNOCD"].ToString() == LOTNO.Text)
-                {
-                    Is_Existed = true;
-                }
-
-                if (!Is_Existed)
-                {
-                    DisplayAlert("작업지시번호 에러", "LOT번호가 일치하지 않습니다", "확인");
-                }
-            }
-        }
-        /// <summary>
-        /// This mirrors ORDER_Clicked but always fills VEND_NAME. Any failure, including an empty
-        /// result table, falls into the catch and shows one generic alert.
-        /// </summary>
-        private void DONO_Completed(object sender, EventArgs e)
-        {
-            try
-            {
-                NameValueCollection paramCollection = new NameValueCollection();
-                paramCollection.Add("COMPANY_CD", Get.Setting.COMPANY_CD);
-                paramCollection.Add("PLANT_CD", Get.Setting.PLANT_CD);
-                paramCollection.Add("RESOURCE_CD", this.GetType().Name.ToString());
-
-                paramCollection.Add("seq0", "10");
-                paramCollection.Add("seq1", PROC_DIV.SelectedIndex.ToString());
-                paramCollection.Add("seq2", DONO.Text);
-                paramCollection.Add("Q_TFTYPECD", "");
-
-                paramCollection.Add("userId", Get.User.USER_ID);
-
-                DataSet stPlanInfoDs = new DataSet();
-
-                stPlanInfoDs = Get.Data.searchData(paramCollection);
-
-                if (stPlanInfoDs.Tables[0].Rows[0]["RESULT_CODE"].ToString().Contains("success"))
-                {
-                    ((DataGridView)TABLE).ItemsSource = stPlanInfoDs.Tables[0].Rows;
-                    VEND_NAME.Text = stPlanInfoDs.Tables[0].Rows[0]["VEND_NAME"].ToString();
-                    calcWorkTotal();
-                }
-                else
-                {
-                    Log.Write.log(this.GetType().Name.ToString(), "SD0055", "작업지시번호 조회 실패");
-                }
-            }
-            catch
-            {
-                DisplayAlert("Error", "작업지시번호 조회 실패!", "확인");
-            }
-
-        }
-
-        private void LOTNO_Completed(object sender, EventArgs e)
-        {
-
-        }
-
-        /// <summary>
-        /// The count is written to WORKTOTAL as returned. On a non-success code the label keeps its
-        /// previous value, which is "0" before any lookup.
-        /// </summary>
-        void calcWorkTotal()
-        {
-            NameValueCollection paramCollection = new NameValueCollection();
-            paramCollection.Add("COMPANY_CD", Get.Setting.COMPANY_CD);
-            paramCollection.Add("PLANT_CD", Get.Setting.PLANT_CD);
-            paramCollection.Add("LANG_CD", Get.Setting.LANG_CD);
-            paramCollection.Add("RESOURCE_CD", this.GetType().Name.ToString());
-            paramCollection.Add("seq0", "2");
-            paramCollection.Add("seq1", DONO.Text);
-
-            DataSet workTotalds = new DataSet();
-
-            try
-            {
-                workTotalds = Get.Data.searchData(paramCollection);
-
-                if (workTotalds.Tables[0].Rows[0]["RESULT_CODE"].ToString().Contains("success"))
-                {
-                    WORKTOTAL.Text = workTotalds.Tables[0].Rows[0]["TOTALCNT"].ToString();
-                }
-                else
-                {
-                    Log.Write.log(this.GetType().Name.ToString(), "SD0055", "작업지시번호에포함된Lot건수 집계 실패");
-                }
-
-            }
-            catch
-            {
-                DisplayAlert("Error", "작업지시번호에포함된Lot건수 집계 실패", "확인");
-            }
-            finally
-            {
-                // Clearing is safe here because TOTALCNT has already been copied into the label as
-                // a string.
-                workTotalds.Clear();
-            }
         }
     }
 }

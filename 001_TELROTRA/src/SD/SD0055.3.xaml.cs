@@ -2,8 +2,6 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TELROTRA.Service;
-using TELROTRA.SD.BS;
 using DevExpress.XamarinForms.DataGrid;
 using DevExpress.XamarinForms.Editors;
 using Rg.Plugins.Popup.Extensions;

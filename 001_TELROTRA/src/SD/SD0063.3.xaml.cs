@@ -1,6 +1,5 @@
 using System.Net.Http;
 using TELROTRA.Resx;
-using TELROTRA.Modules.MD;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -9,8 +8,6 @@ using Mode = Rg.Plugins.Popup.Enums.PopupAnimation;
 using DevExpress.XamarinForms.Editors;
 using DevExpress.XamarinForms.Editors.Popup;
 using Rg.Plugins.Popup.Extensions;
-using TELROTRA.Modules.QC;
-using TELROTRA.Modules.IF;
 using BarcodeScanner.Mobile;
 using DevExpress.XamarinForms.DataGrid;
 
