@@ -81,7 +81,7 @@ namespace TELROTRA.Device
             int n = -1;
             while (DateTime.UtcNow < end)
             {
-                bool busy = OnMain(() => PopupNavigation.Instance.PopupStack.Any(p => p.GetType().Name == "LoadingPage"));
+                bool busy = OnMain(() => PopupNavigation.Instance.PopupStack.Any(IsSpinner));
                 if (!busy && LogCount == n) return;
                 n = LogCount;
                 Thread.Sleep(busy ? 100 : quietMs);
@@ -90,12 +90,16 @@ namespace TELROTRA.Device
 
         // ---- what the screen shows ----
 
-        public Page Page => OnMain(() => (Page)PopupNavigation.Instance.PopupStack.LastOrDefault() ?? (ActivityThread.CurrentActivity as MainActivity)?.CurrentPage);
+        public Page Page => OnMain(() => TopPage(false));
+        // The loading spinner only covers the page for a moment: what the page shows is read through it.
+        static bool IsSpinner(Page p) => p.GetType().Name == "LoadingPage";
+        static Page TopPage(bool underSpinner) =>
+            (Page)PopupNavigation.Instance.PopupStack.LastOrDefault(p => !underSpinner || !IsSpinner(p)) ?? (ActivityThread.CurrentActivity as MainActivity)?.CurrentPage;
         public string PageName => Page?.GetType().FullName;
         public string Alert => OnMain(() => ActivityThread.CurrentDialog is AlertDialog d ? d.Title + " / " + d.Message : null);
-        public bool IsShown(string name) => OnMain(() => Locate(name, false).view != null);
-        public string Text(string name) => OnMain(() => ValueOf(Locate(name, true).view));
-        public T Find<T>(string name) where T : Element => OnMain(() => (T)Locate(name, true).view);
+        public bool IsShown(string name) => OnMain(() => Locate(name, false, true).view != null);
+        public string Text(string name) => OnMain(() => ValueOf(Locate(name, true, true).view));
+        public T Find<T>(string name) where T : Element => OnMain(() => (T)Locate(name, true, true).view);
 
         // The page or popup on top: its class, each shown named view with its text, value or check,
         // the buttons' captions and the grids' rows.
@@ -263,11 +267,11 @@ namespace TELROTRA.Device
             if (ActivityThread.CurrentDialog != null) throw new InvalidOperationException("an alert is open: answer it (yes/no) first");
         }
 
-        // The view named so on the top page (x:Name or field), else a shown view showing that text,
-        // else a grid row with a cell showing it.
-        (Element view, DataGridView grid, int row) Locate(string name, bool required)
+        // The view named so (x:Name or field) on the top page, for reads the one under the loading spinner,
+        // else a shown view showing that text, else a grid row with a cell showing it.
+        (Element view, DataGridView grid, int row) Locate(string name, bool required, bool read = false)
         {
-            var page = Page ?? throw new InvalidOperationException("no page is shown");
+            var page = TopPage(read) ?? throw new InvalidOperationException("no page is shown");
             Element found = null;
             try { found = page.FindByName<Element>(name); } catch { }
             found = found ?? Fields(page.GetType()).FirstOrDefault(f => f.Name == name)?.GetValue(page) as Element;
