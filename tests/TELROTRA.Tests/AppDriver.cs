@@ -40,6 +40,21 @@ namespace TELROTRA.Tests
             return device;
         }
 
+        // A touch 200 ms after the previous one: RunIsBusyTaskAsync ignores a touch while the last is busy.
+        public static void TapAfterPause(Device.Device d, string name)
+        {
+            System.Threading.Thread.Sleep(200);
+            d.Tap(name);
+        }
+
+        // Waits for the alert whose "title / message" starts so, answers OK and lets the app settle.
+        public static void AnswerAlert(Device.Device d, string start)
+        {
+            Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.StartsWith(start)), "alert: " + d.Alert);
+            d.Answer(true);
+            d.Settle();
+        }
+
         // Waits for the page and for the app to settle.
         public static void At(Device.Device d, string page)
         {

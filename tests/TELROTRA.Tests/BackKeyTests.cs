@@ -23,8 +23,7 @@ namespace TELROTRA.Tests
             var d = AppDriver.Login();
             d.Tap("자재관리");
             AppDriver.At(d, "TELROTRA.MENU.SubMenuPage");
-            System.Threading.Thread.Sleep(200);
-            d.Tap("menu");
+            AppDriver.TapAfterPause(d, "menu");
             Assert.True(d.WaitFor(() => d.PageName == "TELROTRA.POPUP.SettingsPage"), d.PageName);
             d.Back();
             AppDriver.At(d, "TELROTRA.MENU.SubMenuPage");

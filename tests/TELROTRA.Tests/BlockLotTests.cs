@@ -10,13 +10,6 @@ namespace TELROTRA.Tests
     {
         static Device.Device Open(string sub, string code, string whDiv = "자재") => AppDriver.OpenScreen("자재관리", sub, code, whDiv);
 
-        static void AnswerAlert(Device.Device d, string starts)
-        {
-            Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.StartsWith(starts)), d.Alert);
-            d.Answer(true);
-            d.Settle();
-        }
-
         [Fact]
         public void BlockedLotJoinsTheBlockList()
         {
@@ -34,10 +27,10 @@ namespace TELROTRA.Tests
         {
             var d = Open("품질보류", "MM0055");
             d.Tap("LOC_BTN");
-            AnswerAlert(d, "MSG226 / ");
+            AppDriver.AnswerAlert(d, "MSG226 / ");
             d.Pick("WH_CD", "품질보류창고");
             d.Type("LOTNO", "LTQ240501001");
-            AnswerAlert(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             Assert.DoesNotContain("LTQ240501001 |", d.Show());
         }
 
@@ -65,7 +58,7 @@ namespace TELROTRA.Tests
             var d = Open("생산LOT등록", "MM0060");
             string count = d.Text("COUNT");
             d.Tap("DELETE");
-            AnswerAlert(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             Assert.Equal(count, d.Text("COUNT"));
         }
 
@@ -99,7 +92,7 @@ namespace TELROTRA.Tests
             Assert.True(d.WaitFor(() => d.Show().Contains("row 0: MAT-4001 | 샤프트 | 300 | 100")), d.Show());
             d.Settle();
             d.Tap("CONFIRM");
-            AnswerAlert(d, "MOV240503-01: 2-2 OK");
+            AppDriver.AnswerAlert(d, "MOV240503-01: 2-2 OK");
             Assert.Equal("", d.Text("ORDERNO"));
             Assert.Equal("0 rows", d.Text("TABLE"));
             d.Type("ORDERNO", "MOV240503-01");
@@ -111,18 +104,18 @@ namespace TELROTRA.Tests
         {
             var d = Open("라인이동", "MM0071");
             d.Tap("CONFIRM");
-            AnswerAlert(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             d.Tap("CHECK_AUTO");
             d.Type("LOTNO", "LTM240503003");
             Assert.True(d.WaitFor(() => d.Text("QTY") == "50"), d.Show());
             d.Settle();
             d.Tap("BUTTON_OK");
-            AnswerAlert(d, " / SEQ");
+            AppDriver.AnswerAlert(d, " / SEQ");
             d.Type("ORDERNO", "MOV240503-02");
             Assert.True(d.WaitFor(() => d.Text("SEQ") == "1"), d.Show());
             Thread.Sleep(200);
             d.Tap("BUTTON_OK");
-            AnswerAlert(d, "PDA_MM0071_PROCESS1 / ");
+            AppDriver.AnswerAlert(d, "PDA_MM0071_PROCESS1 / ");
             Assert.Equal("0", d.Text("WORKTOTAL"));
         }
     }

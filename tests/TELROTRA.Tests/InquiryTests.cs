@@ -12,13 +12,6 @@ namespace TELROTRA.Tests
         static void Rows(Device.Device d, int n) =>
             Assert.True(d.WaitFor(() => d.Text("TABLE") == n + " rows"), "TABLE: " + d.Text("TABLE") + " " + d.Alert);
 
-        static void AlertStarts(Device.Device d, string start)
-        {
-            Assert.True(d.WaitFor(() => d.Alert != null), "no alert");
-            Assert.StartsWith(start, d.Alert);
-            d.Answer(true);
-        }
-
         // The device has no date picker command: the dates are set on the editors as the picker would.
         static void Range(Device.Device d, DateTime from, DateTime to)
         {
@@ -38,8 +31,7 @@ namespace TELROTRA.Tests
             Assert.Contains("row 1: 한빛산업 | 브라켓 | 50 | 40 | 10 | RCV-0003", shown);
             int from = d.LogCount;
             Range(d, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(-1).AddDays(7));
-            System.Threading.Thread.Sleep(200);
-            d.Tap("BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             Assert.True(d.WaitForLine("sound: ng", from));
             Rows(d, 0);
         }
@@ -55,7 +47,7 @@ namespace TELROTRA.Tests
             Assert.Contains("| M1-A02 | MAT-1001 | 볼트 M8 | 500 | 대한정밀 | USER01 | 입고 | MM0041 | 자재창고", shown);
             Assert.Contains("| M1-A01 | MAT-1001 | 볼트 M8 | 500 | 대한정밀 | ADMIN | 이동 | MM0050 | 자재창고", shown);
             d.Type("LOTNO", "");
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             Rows(d, 2);
         }
 
@@ -64,10 +56,9 @@ namespace TELROTRA.Tests
         {
             var d = Open("창고재고", "MM5070");
             d.Tap("BUTTON_OK");
-            AlertStarts(d, "MSG226 / ");
+            AppDriver.AnswerAlert(d, "MSG226 / ");
             d.Pick("WH_CD", "자재창고");
-            System.Threading.Thread.Sleep(200);
-            d.Tap("BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             Rows(d, 4);
             Assert.Contains("row 0: MAT-1001 | 650 | M1-A01 | 볼트 M8", d.Show());
         }
@@ -92,7 +83,7 @@ namespace TELROTRA.Tests
             var d = Open("LOT재고", "MM5071");
             d.Pick("WH_CD", "부자재창고");
             d.Scan("M1-A01");
-            AlertStarts(d, "PDA_MM5071_GET_LOC_CD / ");
+            AppDriver.AnswerAlert(d, "PDA_MM5071_GET_LOC_CD / ");
             Assert.Contains("LOC_CD (TextEdit): M1-A01 [focused]", d.Show());
             Rows(d, 0);
         }
@@ -102,7 +93,7 @@ namespace TELROTRA.Tests
         {
             var d = Open("위치재고", "MM5072");
             d.Tap("BUTTON_OK");
-            AlertStarts(d, "MSG226 / ");
+            AppDriver.AnswerAlert(d, "MSG226 / ");
             d.Pick("WH_CD", "자재창고");
             d.Scan("M1-A01");
             d.Settle();
@@ -118,7 +109,7 @@ namespace TELROTRA.Tests
         {
             var d = Open("품목위치조회", "MM5079");
             d.Tap("BUTTON_OK");
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             d.Scan("LT2400010002");
             Rows(d, 3);
             string shown = d.Show();

@@ -18,8 +18,7 @@ namespace TELROTRA.Tests
             Assert.DoesNotContain("뒤로", d.Show());
             d.Tap("자재관리");
             AppDriver.At(d, "TELROTRA.MENU.SubMenuPage");
-            System.Threading.Thread.Sleep(200);
-            d.Tap("미등록화면");
+            AppDriver.TapAfterPause(d, "미등록화면");
             Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.EndsWith("/ Exception")), d.Alert);
             d.Answer(true);
             Assert.Equal("TELROTRA.MENU.SubMenuPage", d.PageName);

@@ -28,12 +28,6 @@ namespace TELROTRA.Tests
             d.Settle();
         }
 
-        static void Tap(Device.Device d, string name)
-        {
-            System.Threading.Thread.Sleep(200);
-            d.Tap(name);
-        }
-
         [Fact]
         public void InspectionJudgesACheckLine()
         {
@@ -45,12 +39,12 @@ namespace TELROTRA.Tests
             Assert.True(d.WaitFor(() => d.Text("MOLD_NM") == "도어트림 금형"));
             Shows(d, "냉각수 누수 | 육안 | 누수 없음 |  |");
             d.Tap("냉각수 누수");
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Alerts(d, " / JUDGMENT");
             d.Pick("JUDGMENT", "합격");
             d.Tap("냉각수 누수");
             int from = d.LogCount;
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Shows(d, "냉각수 누수 | 육안 | 누수 없음 | 합격 |");
             Assert.True(d.WaitForLine("sound: ok", from));
         }
@@ -75,15 +69,15 @@ namespace TELROTRA.Tests
             d.Type("EQUIP_CD", "m-1001");
             Assert.True(d.WaitFor(() => d.Text("MOLD_NM") == "도어트림 금형"));
             d.Settle();
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Alerts(d, " / DWTMCD");
             d.Pick("DWTMCD", "금형파손");
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Shows(d, "M-1001 | 도어트림 금형 | 금형파손");
             Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d$", d.Text("E_TIME"));
             string docno = Regex.Match(Rows(d), @"M-1001 \| .* \| (RQ\d{8}-\d+) \| 1").Groups[1].Value;
             d.Tap(docno);
-            Tap(d, "DELETE");
+            AppDriver.TapAfterPause(d, "DELETE");
             Assert.True(d.WaitFor(() => !Rows(d).Contains(docno) && Rows(d).Contains("M-1002")), "rows:\n" + Rows(d));
         }
 
@@ -94,7 +88,7 @@ namespace TELROTRA.Tests
             d.Type("EQUIP_CD", "M-1002");
             Assert.True(d.WaitFor(() => d.Text("MOLD_NM") == "범퍼 금형"));
             d.Settle();
-            Tap(d, "SPARE");
+            AppDriver.TapAfterPause(d, "SPARE");
             AppDriver.At(d, "TELROTRA.MD.MD1080_1");
             return d;
         }
@@ -104,7 +98,7 @@ namespace TELROTRA.Tests
         {
             var d = SpareParts();
             Shows(d, "SP-100 | 이젝터 핀 | D6x150 | 보전 01 | 4 | 2 | SPL-0001 | 1");
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Alerts(d, "MSG226 / 창고를 선택하세요.");
             d.Pick("WH_CD", "보전자재창고");
             d.Type("LOC_CD", "r1-01");
@@ -113,7 +107,7 @@ namespace TELROTRA.Tests
             d.Tap("이젝터 핀");
             Assert.Equal("4", d.Text("OUT_QTY"));
             d.Type("USE_QTY", "3");
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Shows(d, "SP-100 | 이젝터 핀 | D6x150 | 보전 01 | 4 | 3 |");
         }
 
@@ -121,7 +115,7 @@ namespace TELROTRA.Tests
         public void UnusedPartsGoBackByTheirLocation()
         {
             var d = SpareParts();
-            Tap(d, "RETURN");
+            AppDriver.TapAfterPause(d, "RETURN");
             AppDriver.At(d, "TELROTRA.MD.MD1080_2");
             Shows(d, "SP-200 | 가이드 부시 | D20x40 | 보전 02 | 3 | 1 | 2 | SPL-0002 | 1 | R100 | R1-02");
             d.Type("LOC_CD", "R1-09");
@@ -129,7 +123,7 @@ namespace TELROTRA.Tests
             Assert.Equal("", d.Text("ITEMCD"));
             d.Type("LOC_CD", "r1-02");
             Assert.True(d.WaitFor(() => d.Text("ITEMCD") == "SP-200" && d.Text("RETURN_QTY") == "2" && d.Text("LOC_NM") == "보전 02"));
-            Tap(d, "Save");
+            AppDriver.TapAfterPause(d, "Save");
             Assert.True(d.WaitFor(() => !Rows(d).Contains("SP-200")), "rows:\n" + Rows(d));
         }
 
@@ -156,11 +150,11 @@ namespace TELROTRA.Tests
             d.Tap("SEARCH");
             Alerts(d, "MSG226 / 창고를 선택하세요.");
             d.Pick("WH_CD", "금형창고");
-            Tap(d, "SEARCH");
+            AppDriver.TapAfterPause(d, "SEARCH");
             Shows(d, "M-1001 | 도어트림 금형 | NO-01 | 금형 01 | 프레스 1호기");
             d.Back();
             AppDriver.At(d, "TELROTRA.MENU.SubMenuPage");
-            Tap(d, "금형점검현황");
+            AppDriver.TapAfterPause(d, "금형점검현황");
             AppDriver.At(d, "TELROTRA.MD.MD1042");
         }
     }

@@ -19,13 +19,6 @@ namespace TELROTRA.Tests
             AppDriver.At(d, "TELROTRA.MM." + back);
         }
 
-        static void Expect(Device.Device d, string alertStart)
-        {
-            Assert.True(d.WaitFor(() => d.Alert != null), "no alert");
-            Assert.StartsWith(alertStart, d.Alert);
-            d.Answer(true);
-        }
-
         [Fact]
         public void ScannedLotIsReceivedOntoItsOrderLine()
         {
@@ -46,7 +39,7 @@ namespace TELROTRA.Tests
             Pick(d, "ORDER", "MM0042_1", "PO2503-0002", "MM0042");
             Assert.True(d.WaitFor(() => d.Show().Contains("row 0: ITM-1003 | 와셔 | 1000")), d.Show());
             d.Type("ORDERNO", "PO2503-9999");
-            Expect(d, "PDA_MM0042_GET_ORD_DETAIL /");
+            AppDriver.AnswerAlert(d, "PDA_MM0042_GET_ORD_DETAIL /");
             Assert.Contains("row 0: ITM-1003 | 와셔 | 1000", d.Show());
             Assert.Contains("ORDERNO (TextEdit): PO2503-9999 [focused]", d.Show());
         }
@@ -71,15 +64,15 @@ namespace TELROTRA.Tests
             var d = Open("지시출고", "MM0043");
             Thread.Sleep(200);
             d.Tap("LOC");
-            Expect(d, "MSG313 /");
+            AppDriver.AnswerAlert(d, "MSG313 /");
             d.Type("LOTNO", "LOT25030013");
-            Expect(d, "MSG313 /");
+            AppDriver.AnswerAlert(d, "MSG313 /");
             d.Settle();
             Assert.Equal("0", d.Text("WORKTOTAL"));
             d.Type("ORDERNO", "MOV2503-0001");
             Assert.True(d.WaitFor(() => d.Show().Contains("2 rows")), d.Show());
             d.Type("LOC_CD", "M1-A01");
-            Expect(d, "PDA_MM0043_GET_LOC_CD /");
+            AppDriver.AnswerAlert(d, "PDA_MM0043_GET_LOC_CD /");
             Assert.Contains("LOC_CD (TextEdit): M1-A01 [focused]", d.Show());
         }
 
@@ -108,7 +101,7 @@ namespace TELROTRA.Tests
             Assert.Equal("ITM-3002", d.Text("ITEM_CD"));
             Assert.Equal("100", d.Text("QTY"));
             d.Type("LOTNO", "LOT25030022");
-            Expect(d, "PDA_MM0044_PROCESS /");
+            AppDriver.AnswerAlert(d, "PDA_MM0044_PROCESS /");
             Assert.Equal("1", d.Text("WORKTOTAL"));
         }
 
@@ -118,12 +111,12 @@ namespace TELROTRA.Tests
             var d = Open("사급자재입고", "MM0044");
             Thread.Sleep(200);
             d.Tap("LOC");
-            Expect(d, "MSG226 /");
+            AppDriver.AnswerAlert(d, "MSG226 /");
             d.Pick("WH_CD", "자재창고");
             d.Type("LOC_CD", "M1-A01");
             Assert.True(d.WaitFor(() => d.Text("LOC_NM") == "자재 A-01"), d.Show());
             d.Type("LOTNO", "LOT25030021");
-            Expect(d, " / VEND_CD");
+            AppDriver.AnswerAlert(d, " / VEND_CD");
             Assert.Equal("0", d.Text("WORKTOTAL"));
         }
     }

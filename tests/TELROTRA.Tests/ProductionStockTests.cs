@@ -11,14 +11,6 @@ namespace TELROTRA.Tests
         static void Shows(Device.Device d, string name, string text) =>
             Assert.True(d.WaitFor(() => d.Text(name) == text), name + ": " + d.Text(name) + " " + d.Alert);
 
-        static void AlertStarts(Device.Device d, string start)
-        {
-            Assert.True(d.WaitFor(() => d.Alert != null), "no alert");
-            Assert.StartsWith(start, d.Alert);
-            d.Answer(true);
-            d.Settle();
-        }
-
         static void Save(Device.Device d)
         {
             Thread.Sleep(200);
@@ -30,12 +22,12 @@ namespace TELROTRA.Tests
         {
             var d = Open("라인반납", "PP0050");
             Save(d);
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             d.Pick("M_WH_CD", "자재창고");
             d.Scan("M1-A02");
             Shows(d, "M_LOC_NM", "자재 A-02");
             Save(d);
-            AlertStarts(d, "MSG226 / ");
+            AppDriver.AnswerAlert(d, "MSG226 / ");
             d.Pick("WH_CD", "1라인");
             d.Pick("LOC_CD", "1라인 01");
             d.Tap("LOTNO");
@@ -62,7 +54,7 @@ namespace TELROTRA.Tests
             d.Scan("PL2501100003");
             Shows(d, "ITEMNM", "브라켓 ASSY");
             Save(d);
-            AlertStarts(d, "PDA_PP0050_PROCESS_RETURN_STOCK / 선택한 라인 위치에 없는 LOT");
+            AppDriver.AnswerAlert(d, "PDA_PP0050_PROCESS_RETURN_STOCK / 선택한 라인 위치에 없는 LOT");
             Assert.Equal("0", d.Text("WORKTOTAL"));
         }
 
@@ -73,7 +65,7 @@ namespace TELROTRA.Tests
             d.Tap("CHECK_AUTO");
             Assert.Equal("Auto [ ]", d.Text("CHECK_AUTO"));
             Save(d);
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             d.Tap("LOC_CD");
             d.Scan("m1-a01");
             Shows(d, "LOC_NM", "자재 A-01");
@@ -84,7 +76,7 @@ namespace TELROTRA.Tests
             Save(d);
             Shows(d, "WORKTOTAL", "1");
             Save(d);
-            AlertStarts(d, "PDA_PP0051_PROCESS_SAL / 이미 이 위치에 있는 LOT");
+            AppDriver.AnswerAlert(d, "PDA_PP0051_PROCESS_SAL / 이미 이 위치에 있는 LOT");
             Assert.Equal("1", d.Text("WORKTOTAL"));
         }
 
@@ -99,7 +91,7 @@ namespace TELROTRA.Tests
             Assert.Equal("4", d.Text("BOX_QTY"));
             d.Pick("LINE_WH", "1라인");
             Save(d);
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             d.Pick("LINE_CD", "1라인 01");
             Save(d);
             Shows(d, "WORKTOTAL", "1");
@@ -107,7 +99,7 @@ namespace TELROTRA.Tests
             Save(d);
             Shows(d, "WORKTOTAL", "0");
             Save(d);
-            AlertStarts(d, "PDA_PP0071_PROCESS / 라인에 불출된 박스가 부족합니다.");
+            AppDriver.AnswerAlert(d, "PDA_PP0071_PROCESS / 라인에 불출된 박스가 부족합니다.");
         }
 
         [Fact]
@@ -115,7 +107,7 @@ namespace TELROTRA.Tests
         {
             var d = Open("위치재고등록", "PP0080");
             Save(d);
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
             d.Scan("L1-S02");
             Shows(d, "UNIT_QTY", "100");
             Assert.Equal("P-3001", d.Text("ITEMCD"));
@@ -132,10 +124,10 @@ namespace TELROTRA.Tests
         {
             var d = Open("위치재고등록", "PP0080");
             d.Scan("M1-A01");
-            AlertStarts(d, "PDA_PP0080_GET_ITEM_LIST / 이 위치에 등록된 품목이 없습니다.");
+            AppDriver.AnswerAlert(d, "PDA_PP0080_GET_ITEM_LIST / 이 위치에 등록된 품목이 없습니다.");
             Assert.Equal("", d.Text("ITEMCD") ?? "");
             Save(d);
-            AlertStarts(d, "MSG313 / ");
+            AppDriver.AnswerAlert(d, "MSG313 / ");
         }
     }
 }

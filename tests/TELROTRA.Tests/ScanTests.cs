@@ -83,8 +83,7 @@ namespace TELROTRA.Tests
             d.Tap("menu");
             Assert.True(d.WaitFor(() => d.PageName == "TELROTRA.POPUP.SettingsPage"), d.PageName);
             d.Tap("CAMERA_ON");
-            System.Threading.Thread.Sleep(200);
-            d.Tap("close");
+            AppDriver.TapAfterPause(d, "close");
             Assert.True(d.WaitFor(() => d.PageName == "TELROTRA.MM.MM0012"), d.PageName);
             Assert.True(d.WaitFor(() => d.Find<TextEdit>("RECEIVE_CD").IsEndIconVisible), "icon still hidden");
         }

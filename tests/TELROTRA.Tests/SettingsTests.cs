@@ -15,8 +15,7 @@ namespace TELROTRA.Tests
             d.Tap("CAMERA_ON");
             d.Tap("HIDE_CHK");
             Assert.Equal("Camera OFF [ ]", d.Text("CAMERA_OFF"));
-            System.Threading.Thread.Sleep(200);
-            d.Tap("close");
+            AppDriver.TapAfterPause(d, "close");
             AppDriver.At(d, "TELROTRA.MENU.MainMenuPage");
             Assert.True(Global_Variable.Camera);
             Assert.False(Global_Variable.Keyboard);

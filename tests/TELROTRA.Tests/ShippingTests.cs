@@ -1,4 +1,3 @@
-using System.Threading;
 using Xunit;
 
 namespace TELROTRA.Tests
@@ -9,12 +8,6 @@ namespace TELROTRA.Tests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("출하관리", sub, code);
 
-        static void Tap(Device.Device d, string name)
-        {
-            Thread.Sleep(200);
-            d.Tap(name);
-        }
-
         static void ExpectBox(Device.Device d, string text)
         {
             Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.Contains(text)), "alert: " + d.Alert);
@@ -24,7 +17,7 @@ namespace TELROTRA.Tests
         // Picks the order in the picker page and comes back with its customer and lines.
         static void PickOrder(Device.Device d, string picker, string dono)
         {
-            Tap(d, "ORDER");
+            AppDriver.TapAfterPause(d, "ORDER");
             AppDriver.At(d, "TELROTRA.SD." + picker);
             d.Tap(dono);
             d.Back();
@@ -34,7 +27,7 @@ namespace TELROTRA.Tests
 
         static void ScanLot(Device.Device d, string lot, string total)
         {
-            Tap(d, "LOTNO");
+            AppDriver.TapAfterPause(d, "LOTNO");
             d.Scan(lot);
             Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == total), d.Show());
             d.Settle();
@@ -44,7 +37,7 @@ namespace TELROTRA.Tests
         public void LoadsAPalletOntoAnOrderPickedFromTheList()
         {
             var d = Open("출하상차", "SD0054");
-            Tap(d, "지시");
+            AppDriver.TapAfterPause(d, "지시");
             AppDriver.At(d, "TELROTRA.SD.SD0054_1");
             d.Tap("20250701-001");
             d.Back();
@@ -72,12 +65,12 @@ namespace TELROTRA.Tests
             var d = Open("출하상차", "SD0054");
             d.Type("DONO", "20250701-002");
             ScanLot(d, "PL0005", "1");
-            Tap(d, "CONFIRM");
+            AppDriver.TapAfterPause(d, "CONFIRM");
             Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.StartsWith("Confirm ERP I/F")), "alert: " + d.Alert);
             d.Answer(false);
             d.Settle();
             Assert.Equal("20250701-002", d.Text("DONO"));
-            Tap(d, "CONFIRM");
+            AppDriver.TapAfterPause(d, "CONFIRM");
             Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.StartsWith("Confirm ERP I/F")), "alert: " + d.Alert);
             d.Answer(true);
             ExpectBox(d, "DONO 20250701-002 : OK!!!!!");
@@ -95,7 +88,7 @@ namespace TELROTRA.Tests
             PickOrder(d, "SD0055_1", "20250702-001");
             ScanLot(d, "PL0004", "1");
             Assert.True(d.WaitFor(() => d.Show().Contains("FG-1002 | 리어 브라켓 | C-88102 | 60 | 60 | 1")), d.Show());
-            Tap(d, "CONFIRM");
+            AppDriver.TapAfterPause(d, "CONFIRM");
             Assert.True(d.WaitFor(() => d.Alert != null && d.Alert.StartsWith("Confirm ERP I/F")), "alert: " + d.Alert);
             d.Answer(true);
             ExpectBox(d, "DONO 20250702-001 : OK!!!!!");
@@ -109,12 +102,12 @@ namespace TELROTRA.Tests
             d.Pick("LOC_CD", "포장대 2");
             Assert.True(d.WaitFor(() => d.Text("PKG_QTY") == "20"), d.Show());
             Assert.Contains("B | L2507020002", d.Show());
-            Tap(d, "LOTNO");
+            AppDriver.TapAfterPause(d, "LOTNO");
             d.Scan("L2507020003");
             Assert.True(d.WaitFor(() => d.Text("PKG_QTY") == "30"), d.Show());
             Assert.Contains("A | L2507020003", d.Show());
             d.Settle();
-            Tap(d, "CLEAR");
+            AppDriver.TapAfterPause(d, "CLEAR");
             Assert.True(d.WaitFor(() => d.Show().Contains("TABLE (DataGridView): 0 rows") && d.Text("PKG_QTY") == "0"), d.Show());
         }
 
@@ -132,7 +125,7 @@ namespace TELROTRA.Tests
         {
             var d = Open("출하상차", "SD0054");
             d.Type("DONO", "20250701-001");
-            Tap(d, "LOTNO");
+            AppDriver.TapAfterPause(d, "LOTNO");
             d.Scan("PL0005");
             ExpectBox(d, "출하지시에 없는 품목입니다: FG-2001");
             Assert.Equal("0", d.Text("WORKTOTAL"));
@@ -142,7 +135,7 @@ namespace TELROTRA.Tests
         public void ALotBeforeAPlaceAsksForThePlace()
         {
             var d = Open("포장", "SD0063");
-            Tap(d, "LOTNO");
+            AppDriver.TapAfterPause(d, "LOTNO");
             d.Scan("L2507020004");
             ExpectBox(d, " / LOC_CD");
             Assert.Contains("TABLE (DataGridView): 0 rows", d.Show());

@@ -1,4 +1,3 @@
-using System.Threading;
 using Xunit;
 
 namespace TELROTRA.Tests
@@ -8,12 +7,6 @@ namespace TELROTRA.Tests
     public class StockMoveTests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("자재관리", sub, code);
-
-        static void Tap(Device.Device d, string name)
-        {
-            Thread.Sleep(200);
-            d.Tap(name);
-        }
 
         static void ExpectBox(Device.Device d, string title)
         {
@@ -28,7 +21,7 @@ namespace TELROTRA.Tests
             d.Pick("WH_CD", "자재창고");
             d.Type("LOC_CD", "m1-a01");
             Assert.True(d.WaitFor(() => d.Text("LOC_NM") == "자재 A-01"));
-            Tap(d, "WaitSearch");
+            AppDriver.TapAfterPause(d, "WaitSearch");
             AppDriver.At(d, "TELROTRA.MM.MM0045_1");
             d.Tap("MOD2503100001");
             Assert.True(d.WaitFor(() => d.Show().Contains("ITM-1001 | 100 | L25031000101")));
@@ -57,18 +50,18 @@ namespace TELROTRA.Tests
         {
             var d = Open("위치이동", "MM0050");
             d.Tap("CHECK_AUTO");
-            Tap(d, "LOTNO");
+            AppDriver.TapAfterPause(d, "LOTNO");
             d.Scan("L25031000201");
             Assert.True(d.WaitFor(() => d.Text("LOC_CD") == "M1-A02"));
             Assert.Equal("M100", d.Text("WH_CD"));
             d.Pick("M_WH_CD", "부자재창고");
-            Tap(d, "LOC_BTN");
+            AppDriver.TapAfterPause(d, "LOC_BTN");
             AppDriver.At(d, "TELROTRA.MM.MM0050_1");
             d.Tap("M2-B01");
             d.Back();
             AppDriver.At(d, "TELROTRA.MM.MM0050");
             Assert.Equal("M2-B01", d.Text("M_LOC_CD"));
-            Tap(d, "BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == "1"));
             Assert.True(d.WaitFor(() => d.Text("LOC_CD") == "M2-B01"));
             Assert.Equal("M200", d.Text("WH_CD"));
@@ -79,7 +72,7 @@ namespace TELROTRA.Tests
         {
             var d = Open("위치이동", "MM0050");
             d.Tap("CHECK_AUTO");
-            Tap(d, "BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             ExpectBox(d, "MSG313");
             Assert.Equal("0", d.Text("WORKTOTAL"));
         }
@@ -99,7 +92,7 @@ namespace TELROTRA.Tests
             d.Pick("M_WH_CD", "자재창고");
             d.Type("M_LOC_CD", "m1-a02");
             d.Type("R_QTY", "30");
-            Tap(d, "BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             // The lot is re-read: what was returned is what it holds now.
             Assert.True(d.WaitFor(() => d.Text("QTY") == "30"), d.Show());
             Assert.Null(d.Alert);
@@ -111,7 +104,7 @@ namespace TELROTRA.Tests
             var d = Open("위치이동", "MM0050");
             d.Tap("RETURN_MATERIAL");
             AppDriver.At(d, "TELROTRA.MM.MM0050_2");
-            Tap(d, "BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             ExpectBox(d, "MSG226");
         }
 
@@ -126,7 +119,7 @@ namespace TELROTRA.Tests
             d.Type("A_LOTNO", "N25031000901");
             // The after-lot look-up reads the new label (30 of the 40).
             Assert.True(d.WaitFor(() => d.Text("QTY") == "30"));
-            Tap(d, "BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == "1"));
             d.Type("B_LOTNO", "L25031000501");
             Assert.True(d.WaitFor(() => d.Text("QTY") == "10"));
@@ -137,7 +130,7 @@ namespace TELROTRA.Tests
         {
             var d = Open("LOT재발행", "MM0051");
             d.Tap("CHECK_AUTO");
-            Tap(d, "BUTTON_OK");
+            AppDriver.TapAfterPause(d, "BUTTON_OK");
             ExpectBox(d, "MSG226");
             Assert.Equal("0", d.Text("WORKTOTAL"));
         }
