@@ -94,8 +94,8 @@ namespace DevExpress.XamarinForms.Editors
         public event EventHandler EndIconClicked;
         public event EventHandler TextChanged;
 
-        /// <summary>Selects the whole text on screen; there is no screen here, so nothing to keep.</summary>
-        public void SelectAll() { }
+        /// <summary>Selects the whole text: this becomes the focused edit and its text stays.</summary>
+        public void SelectAll() => Focus();
 
         /// <summary>The Enter key in this edit (device stand-in).</summary>
         public void RaiseCompleted() => Completed?.Invoke(this, EventArgs.Empty);

@@ -235,11 +235,12 @@ namespace Xamarin.Forms.Platform.Android
             args.Result = true;
         }
 
-        // A page or popup left the screen (a popped page no longer reaches the application's event).
+        // A page or popup left the screen (a popped page no longer reaches the application's event); the focus
+        // it held goes to the page or popup beneath, one that had none keeps none.
         void Hidden(Page page)
         {
-            if (!shown.Remove(page)) return;
-            if (focused != null && IsWithin(focused, page)) SetFocus(focused, false);
+            if (!shown.Remove(page) || focused == null || !IsWithin(focused, page)) return;
+            SetFocus(focused, false);
             new Handler(Looper.MainLooper).Post(InitialFocus);
         }
 
@@ -291,12 +292,14 @@ namespace Xamarin.Forms.Platform.Android
             dialog.Show();
         }
 
-        // The Enter key ends editing of the focused edit: its Completed event.
+        // The Enter key (return key Done) ends editing of the focused edit: its focus is cleared, then its Completed event.
         public override bool DispatchKeyEvent(KeyEvent e)
         {
             if (e.KeyCode != Keycode.Enter || e.Action != KeyEventActions.Up || focused == null) return base.DispatchKeyEvent(e);
-            if (focused is IEntryController entry) entry.SendCompleted();
-            else focused.GetType().GetMethod("RaiseCompleted", Type.EmptyTypes)?.Invoke(focused, null);
+            var edit = focused;
+            SetFocus(edit, false);
+            if (edit is IEntryController entry) entry.SendCompleted();
+            else edit.GetType().GetMethod("RaiseCompleted", Type.EmptyTypes)?.Invoke(edit, null);
             return true;
         }
 

@@ -87,5 +87,21 @@ namespace TELROTRA.Tests
             Assert.True(d.WaitFor(() => d.PageName == "TELROTRA.MM.MM0012"), d.PageName);
             Assert.True(d.WaitFor(() => d.Find<TextEdit>("RECEIVE_CD").IsEndIconVisible), "icon still hidden");
         }
+
+        // A location then a lot on the hardware scanner alone: the location's lookup moves the cursor to the
+        // lot field, so the lot is received (MM0041, input type return, seed lot of stubs/sql/20-g01.sql).
+        [Fact]
+        public void LocationThenLotScansLandInTheirOwnFieldsWithNoTouch()
+        {
+            var d = AppDriver.OpenScreen("자재관리", "유형별입고", "MM0041");
+            d.Pick("INP_TYPE", "반품입고");
+            d.Pick("WH_CD", "자재창고");
+            d.Scan("M1-A02");
+            Assert.True(d.WaitFor(() => d.Text("LOC_NM") == "자재 A-02"), d.Show());
+            d.Settle();
+            d.Scan("LT250110-001");
+            Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == "1"), d.Show());
+            Assert.Equal("M1-A02 LT250110-001 PN-3003", d.Text("LOC_CD") + " " + d.Text("LOTNO") + " " + d.Text("ITEMCD"));
+        }
     }
 }

@@ -141,6 +141,7 @@ namespace TELROTRA.Tests
             d.Tap("LOTNO");
             d.Scan("LOT-M1A03-002");
             WaitText(d, "SCAN", "1");
+            d.Tap("LOTNO");                              // Enter left no field focused and both are filled
             d.Scan("LOT-M1A03-003");
             WaitText(d, "SCAN", "2");
             string shown = d.Show();
