@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -173,19 +174,27 @@ namespace TELROTRA.Device
             return 0;
         });
 
-        // Focuses the edit, types the text and presses Enter.
+        // Focuses the edit, types the text and presses Enter. On a date edit, text (yyyy-MM-dd) is the day
+        // chosen in its picker: the edit's Date, no Enter.
         public void Type(string name, string text)
         {
-            OnMain(() =>
+            bool enter = OnMain(() =>
             {
                 NoDialog();
                 var view = (VisualElement)Locate(name, true).view;
+                if (view is DateEdit date)
+                {
+                    if (!DateTime.TryParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var day))
+                        throw new ArgumentException(text + " is not a date (yyyy-MM-dd)");
+                    date.Date = day;
+                    return false;
+                }
                 var prop = view.GetType().GetProperty("Text");
                 if (prop == null || !view.Focus()) throw new ArgumentException(name + " is not an edit");
                 prop.SetValue(view, text);
-                return 0;
+                return true;
             });
-            ActivityThread.Key(Android.Views.Keycode.Enter);
+            if (enter) ActivityThread.Key(Android.Views.Keycode.Enter);
         }
 
         // Chooses the item showing caption in a combo.
@@ -315,6 +324,7 @@ namespace TELROTRA.Device
                 case ComboBoxEdit c: return c.DisplayText;
                 case CheckEdit c: return (c.Label ?? "") + (c.IsChecked == true ? " [x]" : " [ ]");
                 case CheckBox c: return c.IsChecked ? "[x]" : "[ ]";
+                case DateEdit t: return t.Date?.ToString(string.IsNullOrEmpty(t.DisplayFormat) ? "yyyy-MM-dd" : t.DisplayFormat, CultureInfo.InvariantCulture);
                 case DataGridView g: return g.GetRows().Count + " rows";
                 case SimpleButton b when string.IsNullOrEmpty(b.Text): return (b.Icon as FileImageSource)?.File; // icon-only: its icon's name
                 case null: return null;

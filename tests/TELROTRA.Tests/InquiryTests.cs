@@ -1,5 +1,4 @@
 using System;
-using DevExpress.XamarinForms.Editors;
 using Xunit;
 
 namespace TELROTRA.Tests
@@ -12,11 +11,11 @@ namespace TELROTRA.Tests
         static void Rows(Device.Device d, int n) =>
             Assert.True(d.WaitFor(() => d.Text("TABLE") == n + " rows"), "TABLE: " + d.Text("TABLE") + " " + d.Alert);
 
-        // The device has no date picker command: the dates are set on the editors as the picker would.
+        // Chooses the range's days in the date edits' pickers.
         static void Range(Device.Device d, DateTime from, DateTime to)
         {
-            d.Find<DateEdit>("S_DATE").Date = from;
-            d.Find<DateEdit>("E_DATE").Date = to;
+            d.Type("S_DATE", from.ToString("yyyy-MM-dd"));
+            d.Type("E_DATE", to.ToString("yyyy-MM-dd"));
         }
 
         [Fact]
