@@ -55,6 +55,13 @@ namespace TELROTRA.Tests
             d.Settle();
         }
 
+        // Chooses the days of the screen's S_DATE and E_DATE in their pickers.
+        public static void DateRange(Device.Device d, DateTime from, DateTime to)
+        {
+            d.Type("S_DATE", from.ToString("yyyy-MM-dd"));
+            d.Type("E_DATE", to.ToString("yyyy-MM-dd"));
+        }
+
         // Waits for the page and for the app to settle.
         public static void At(Device.Device d, string page)
         {

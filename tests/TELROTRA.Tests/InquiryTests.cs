@@ -11,25 +11,18 @@ namespace TELROTRA.Tests
         static void Rows(Device.Device d, int n) =>
             Assert.True(d.WaitFor(() => d.Text("TABLE") == n + " rows"), "TABLE: " + d.Text("TABLE") + " " + d.Alert);
 
-        // Chooses the range's days in the date edits' pickers.
-        static void Range(Device.Device d, DateTime from, DateTime to)
-        {
-            d.Type("S_DATE", from.ToString("yyyy-MM-dd"));
-            d.Type("E_DATE", to.ToString("yyyy-MM-dd"));
-        }
-
         [Fact]
         public void ReceiptsByDateShowOkAndNgQuantitiesAndAnEmptyRangeClearsTheGrid()
         {
             var d = Open("입고현황", "MM5020");
-            Range(d, DateTime.Today.AddDays(-5), DateTime.Today);
+            AppDriver.DateRange(d, DateTime.Today.AddDays(-5), DateTime.Today);
             d.Tap("BUTTON_OK");
             Rows(d, 2);
             string shown = d.Show();
             Assert.Contains("row 0: 한빛산업 | 볼트 M8 | 350 | 350 | 0 | RCV-0002", shown);
             Assert.Contains("row 1: 한빛산업 | 브라켓 | 50 | 40 | 10 | RCV-0003", shown);
             int from = d.LogCount;
-            Range(d, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(-1).AddDays(7));
+            AppDriver.DateRange(d, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(-1).AddDays(7));
             AppDriver.TapAfterPause(d, "BUTTON_OK");
             Assert.True(d.WaitForLine("sound: ng", from));
             Rows(d, 0);

@@ -18,8 +18,7 @@ namespace TELROTRA.Tests
         static Device.Device Query(int fromDays = 0, int toDays = 0)
         {
             var d = AppDriver.OpenScreen("생산관리", "생산실적", "PP0360");
-            d.Type("S_DATE", DateTime.Today.AddDays(-fromDays).ToString("yyyy-MM-dd"));
-            d.Type("E_DATE", DateTime.Today.AddDays(-toDays).ToString("yyyy-MM-dd"));
+            AppDriver.DateRange(d, DateTime.Today.AddDays(-fromDays), DateTime.Today.AddDays(-toDays));
             d.Tap("INQUIRY");
             Assert.True(d.WaitFor(() => d.Text("TABLE") != "0 rows"), d.Alert);
             d.Settle();
@@ -52,8 +51,7 @@ namespace TELROTRA.Tests
             Assert.False(d.Find<SimpleButton>("PLAN_BTN").IsEnabled || d.Find<SimpleButton>("DEF_BTN").IsEnabled);
             d.Tap("PO-0004");
             Assert.True(d.WaitFor(() => d.Find<SimpleButton>("PLAN_BTN").IsEnabled && d.Find<SimpleButton>("DEF_BTN").IsEnabled));
-            d.Type("S_DATE", DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd"));
-            d.Type("E_DATE", DateTime.Today.ToString("yyyy-MM-dd"));
+            AppDriver.DateRange(d, DateTime.Today.AddDays(-3), DateTime.Today);
             Assert.Contains("S_DATE (DateEdit): " + DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd"), d.Show());
             Thread.Sleep(200);
             d.Tap("INQUIRY");
