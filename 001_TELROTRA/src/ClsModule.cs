@@ -154,6 +154,9 @@ namespace TELROTRA
 
             DataSet ds = await ExecuteDBWebService_PDA(aProcName, vParamName, vParamValue, null);
 
+            if (ds == null || ds.Tables.Count == 0)
+                return null;
+
             return ds.Tables[0];
         }
 
@@ -209,9 +212,8 @@ namespace TELROTRA
 
         public static Task<bool> DisplayAlertOkCancel(string title, string msg)
         {
-            return Task.Run(async () => {
-                return await Application.Current.MainPage.DisplayAlert(title, msg, "ok", "cancel");
-            });
+            return Device.InvokeOnMainThreadAsync(() =>
+                Application.Current.MainPage.DisplayAlert(title, msg, "ok", "cancel"));
         }
 
         public static bool GfCheckDataSet(DataSet ds)
@@ -500,7 +502,7 @@ namespace TELROTRA
 
                 if (textedit != null)
                 {
-                    textedit.Text = scanText.ToUpper();
+                    textedit.Text = (scanText ?? string.Empty).ToUpper();
                     textedit.SelectAll();
                     Global_Variable.DroidSvr.EnterKeyboard();
                 }
