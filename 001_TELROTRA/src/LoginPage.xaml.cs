@@ -136,7 +136,7 @@ namespace TELROTRA
                                 // time this page is built it preselects them.
                                 Global_Variable.gsWhDiv = _whItem.CODE;
                                 Global_Variable.gsUserID = ID.Text.ToUpper();
-                                Global_Variable.gsUserPW = PW.Text.ToUpper();
+                                Global_Variable.gsUserPW = PW.Text;
                                 Global_Variable.gsLangSet = _langItem.CODE;
 
                                 // Setting the resource culture here changes only strings read

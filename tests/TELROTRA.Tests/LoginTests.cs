@@ -14,7 +14,7 @@ namespace TELROTRA.Tests
             Assert.Equal("금형", d.Text("WH_DIV"));
             Assert.Equal("한국어", d.Text("LANG"));
             Assert.Equal("ADMIN", d.Text("ID"));
-            Assert.Equal("ADMIN", d.Text("PW"));
+            Assert.Equal("admin", d.Text("PW"));
         }
 
         [Fact]
