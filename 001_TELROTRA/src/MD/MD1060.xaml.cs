@@ -196,8 +196,7 @@ namespace TELROTRA.MD
 
                 if (ClsModule.GfCheckDataSet(selectDS))
                 {
-                    // TABLE is replaced only when GfCheckDataSet passes; otherwise the previous
-                    // location's rows remain on screen.
+                    // TABLE is filled only when GfCheckDataSet passes; otherwise it is cleared.
                     TABLE.ItemsSource = GetTableData(selectDS.Tables[0]);
                     // Clearing the selection stops a leftover highlight from marking a row in the
                     // new list.
@@ -206,6 +205,7 @@ namespace TELROTRA.MD
                 }
                 else
                 {
+                    TABLE.ItemsSource = null;
                     ClsModule.GpPlaySound(Sound.NG);
                 }
 
