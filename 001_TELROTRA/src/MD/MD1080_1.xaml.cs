@@ -114,17 +114,19 @@ namespace TELROTRA.MD
             try
             {
                 MD1080_1.TableData SelData = e.Item as MD1080_1.TableData;
-                mLOTNO = SelData.LOTNO;
-                // If LOTNO_SEQ is not an integer, this throws and the empty catch swallows it. By
-                // then mLOTNO already holds the new lot, while the sequence and the three text
-                // fields keep their earlier values.
+                // If LOTNO_SEQ is not an integer, this throws before any field is changed, and the
+                // error is shown to the user.
                 mLOTNO_SEQ = Convert.ToInt32(SelData.LOTNO_SEQ);
+                mLOTNO = SelData.LOTNO;
                 ITEMCD.Text = SelData.ITEMCD;
                 OUT_QTY.Text = SelData.OUT_QTY;
                 USE_QTY.Text = SelData.USE_QTY;
                 ClsModule.SetFoucs(LOC_CD);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ClsModule.GpMsgBox(ex.Message, "TABLE_Selected");
+            }
         }
          private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
