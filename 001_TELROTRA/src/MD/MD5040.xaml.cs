@@ -125,10 +125,10 @@ namespace TELROTRA.MD
 				// even when nothing is found.
 				EQUIP_CD.Text = ReaderData;
 
-				if (ClsModule.GfCheckDataSet(ds))
+				if (ClsModule.GfCheckDataSet(ds) && ds.Tables[0].Rows.Count > 0)
 				{
-					// An empty first table still plays the OK sound and leaves the previous mold's
-					// fields on screen.
+					// An empty first table goes to the not-found branch, which clears the previous
+					// mold's fields.
 					if (ds.Tables[0].Rows.Count > 0)
 					{
 						MOLD_NM.Text = ds.Tables[0].Rows[0]["MOLD_NAME"].ToString();
