@@ -40,8 +40,8 @@ namespace TELROTRA.MM
 
         private void LOC_CD_Tapped(object sender, EventArgs e)
         {
-            // Stops the list from opening while the warehouse selection is an empty string.
-            if (string.IsNullOrEmpty(WH_CD.SelectedItem.ToString()))
+            // Stops the list from opening while the warehouse selection is missing or an empty string.
+            if (string.IsNullOrEmpty(WH_CD.SelectedItem?.ToString()))
             {
                 ClsModule.GfMsgBoxWithDialog(Resx.AppResources.MM0041_MSG_1);
                 WH_CD.Focus();
