@@ -17,6 +17,7 @@ namespace TELROTRA.MM
     public partial class MM0041 : ContentPage
     {
         public List<TextEdit> TextEditList = new List<TextEdit>();
+        private bool lotInfoFound = false;
 
         public MM0041()
         {
@@ -93,9 +94,10 @@ namespace TELROTRA.MM
                 try
                 {
                     // Refreshes the item details before booking. GetLOTNO_INFO catches its own
-                    // errors, so Process still runs even when the lot lookup found nothing.
+                    // errors, so Process runs only when the lot lookup found the lot.
                     await GetLOTNO_INFO(LOTNO.Text.ToUpper());
-                    await Process(LOTNO.Text.ToUpper());
+                    if (lotInfoFound)
+                        await Process(LOTNO.Text.ToUpper());
                 }
                 catch (Exception ex)
                 {
@@ -112,9 +114,9 @@ namespace TELROTRA.MM
                 LOTNO.Text = BARCODE;
                 await GetLOTNO_INFO(BARCODE);
 
-                // With auto mode on, a completed lot scan books immediately; otherwise the OK
-                // button must be pressed.
-                if (CHECK_AUTO.IsChecked == true)
+                // With auto mode on, a completed lot scan whose lookup succeeds books immediately;
+                // otherwise the OK button must be pressed.
+                if (CHECK_AUTO.IsChecked == true && lotInfoFound)
                 {
                     await Process(BARCODE);
                 }
@@ -259,6 +261,7 @@ namespace TELROTRA.MM
         {
             try
             {
+                lotInfoFound = false;
                 string strQuery = "PDA_MM0041_GET_LOTNO_INFO";
                 string[] parameter = { "COCD", "PLANT_CD", "LOTNO", "USER_ID", "LANG_SET" };
                 object[] value = { Global_Variable.Cocd, 
@@ -275,6 +278,7 @@ namespace TELROTRA.MM
                     ITEMNM.Text = ds.Tables[ds.Tables.Count - 1].Rows[0]["ITEMNM"].ToString();
                     CAR_TYPE.Text = ds.Tables[ds.Tables.Count - 1].Rows[0]["CAR_TYPE"].ToString();
                     UNIT_QTY.Text = ds.Tables[ds.Tables.Count - 1].Rows[0]["UNIT_QTY"].ToString();
+                    lotInfoFound = true;
                 }
                 else
                 {
