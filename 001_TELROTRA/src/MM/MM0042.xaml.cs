@@ -14,6 +14,7 @@ namespace TELROTRA.MM
     public partial class MM0042 : ContentPage
     {
         public List<DevExpress.XamarinForms.Editors.TextEdit> TextEditList = new List<DevExpress.XamarinForms.Editors.TextEdit>();
+        private bool lotNoFound;
         public MM0042()
         {
             InitializeComponent();
@@ -95,7 +96,7 @@ namespace TELROTRA.MM
                 await GetLotNo(BARCODE);
                 // With auto mode on, a scan is looked up and then booked at once; otherwise the
                 // user confirms with OK, which books whatever LOTNO then holds.
-                if (CHECK_AUTO.IsChecked == true) await Process(BARCODE);
+                if (CHECK_AUTO.IsChecked == true && lotNoFound) await Process(BARCODE);
                 ClsModule.SetFoucs(LOTNO);
             }
             catch (Exception ex)
@@ -203,6 +204,7 @@ namespace TELROTRA.MM
 
         private async Task GetLotNo(string ReaderData)
         {
+            lotNoFound = false;
             try
             {
                 // procItem is not checked for null here, so a missing PROC_DIV selection ends in
@@ -219,6 +221,7 @@ namespace TELROTRA.MM
                     // Only the first returned row is read; the lot's unit quantity becomes the
                     // quantity for the next booking.
                     QTY.Text = ds.Tables[0].Rows[0]["UNIT_QTY"].ToString();
+                    lotNoFound = true;
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
