@@ -284,9 +284,9 @@ namespace TELROTRA.MM
             {
                 LOTNO.Text = ReaderData;
 
-                // Stops only when the current warehouse, the current location and the target
-                // location are all empty; any one filled lets the move go ahead.
-                if (string.IsNullOrEmpty(WH_CD.Text) && string.IsNullOrEmpty(LOC_CD.Text) && string.IsNullOrEmpty(M_LOC_CD.Text))
+                // Stops when the target location is empty, or when the current warehouse and the
+                // current location are both empty.
+                if ((string.IsNullOrEmpty(WH_CD.Text) && string.IsNullOrEmpty(LOC_CD.Text)) || string.IsNullOrEmpty(M_LOC_CD.Text))
                 {
                     ClsModule.GpMsgBox("MSG313");
                     return;
