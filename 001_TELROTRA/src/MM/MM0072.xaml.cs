@@ -172,6 +172,8 @@ namespace TELROTRA.MM
 
                 LOTNO.Text = strQrCode;
 
+                await GetLotNo(strQrCode);
+
                 //자동실행 체크면
                 if (CHECK_AUTO.IsChecked == true)
                 {
