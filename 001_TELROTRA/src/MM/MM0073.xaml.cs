@@ -275,10 +275,13 @@ namespace TELROTRA.MM
               Global_Variable.gsUserID,
               Global_Variable.gsLangSet
                 }, null);
-                // Only the first row of the first table is read. The fields are left untouched
-                // when the check fails, so earlier lot details stay on screen.
+                // Only the first row of the first table is read. When the check fails the
+                // quantity is cleared and the other fields are left untouched.
                 if (!ClsModule.GfCheckDataSet(dataSet))
+                {
+                    this.QTY.Text = "";
                     return;
+                }
                 this.ITEMCD.Text = dataSet.Tables[0].Rows[0]["ITEMCD"].ToString();
                 this.ITEM_NAME.Text = dataSet.Tables[0].Rows[0]["ITEM_NAME"].ToString();
                 this.QTY.Text = dataSet.Tables[0].Rows[0]["QTY"].ToString();
