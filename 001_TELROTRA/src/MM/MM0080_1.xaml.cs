@@ -40,8 +40,8 @@ namespace TELROTRA.MM
                 // case.
                 string result = arg.ToUpper();
 
-                // A focused editor in TextEditList always takes the scan; otherwise the length
-                // decides the field: up to 10 characters goes to LOC_CD, longer text to LOTNO.
+                // A focused editor in TextEditList always takes the scan; otherwise, in location
+                // mode, up to 10 characters goes to LOC_CD, and any other text goes to LOTNO.
                 if (TextEditList.Where(x => x.IsFocused).Count() > 0)
                 {
                     var focus = TextEditList.Where(x => x.IsFocused).FirstOrDefault();
@@ -52,7 +52,7 @@ namespace TELROTRA.MM
                         focus.SelectAll();
                     }
                 }
-                else if (result.Length <= 10)
+                else if (MM0080.m_IsLocation && result.Length <= 10)
                 {
                     LOC_CD.Text = result;
                     LOC_CD.SelectAll();
