@@ -190,6 +190,7 @@ namespace TELROTRA.MM
                     if (table == null)
                     {
                         table = new ObservableCollection<TableData>();
+                        TABLE.ItemsSource = table;
                     }
                     foreach (TableData tblData in table)
                     {
