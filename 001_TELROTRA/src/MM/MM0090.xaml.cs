@@ -268,11 +268,16 @@ namespace TELROTRA.MM
                     // counted.
                     if (ls.LOTNO.ToUpper() == LotNo.ToUpper())
                     {
+                        if (ls.CHK == "OK")
+                        {
+                            break;
+                        }
+
                         ls.CHK = "OK";
 
                         // SCAN.Text must already hold a whole number, or Convert.ToInt32 throws
-                        // and the catch shows the message. The count rises on every match, so
-                        // scanning the same lot twice counts it twice.
+                        // and the catch shows the message. A row already marked OK is not
+                        // counted again.
                         SCAN.Text = (Convert.ToInt32(SCAN.Text) + 1).ToString();
 
                         break;
