@@ -17,6 +17,8 @@ namespace TELROTRA.MM
     {
         public List<TextEdit> TextEditList = new List<TextEdit>();
 
+        private bool lotnoFound;
+
         public MM0044()
         {
             InitializeComponent();
@@ -139,6 +141,8 @@ namespace TELROTRA.MM
                     // Process reads it.
                     await GetLOTNO_INFO(LOTNO.Text.ToUpper());
 
+                    if (!lotnoFound) { ClsModule.SetFoucs(LOTNO); return; }
+
                     // The OK button saves whether or not auto-save is checked.
                     await Process(LOTNO.Text.ToUpper());
 
@@ -171,9 +175,9 @@ namespace TELROTRA.MM
 
                 await GetLOTNO_INFO(BARCODE);
 
-                // Auto-save only saves when checked. Otherwise the user confirms with the OK
-                // button.
-                if (CHECK_AUTO.IsChecked == true)
+                // Auto-save only saves when checked and the lot was found. Otherwise the user
+                // confirms with the OK button.
+                if (CHECK_AUTO.IsChecked == true && lotnoFound)
                 {
                     await Process(BARCODE);
                 }
@@ -256,6 +260,8 @@ namespace TELROTRA.MM
         /// </summary>
         private async Task GetLOTNO_INFO(string ReaderData)
         {
+            lotnoFound = false;
+
             try
             {
                 string spName = "PDA_MM0044_GET_LOTNO_INFO";
@@ -272,6 +278,8 @@ namespace TELROTRA.MM
                     ITEM_CD.Text = ds.Tables[ds.Tables.Count - 1].Rows[0]["ITEMCD"].ToString();
                     ITEM_NM.Text = ds.Tables[ds.Tables.Count - 1].Rows[0]["ITEMNM"].ToString();
                     QTY.Text = ds.Tables[ds.Tables.Count - 1].Rows[0]["UNIT_QTY"].ToString();
+
+                    lotnoFound = true;
                 }
                 else
                 {
