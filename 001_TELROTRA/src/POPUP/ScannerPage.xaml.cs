@@ -17,6 +17,7 @@ namespace TELROTRA.POPUP
     public partial class ScannerPage : PopupPage
     {
         private string result = string.Empty;
+        private bool _detected;
         private TaskCompletionSource<string> _taskCompletionSource;
         public Task<string> PopupClosedTask => _taskCompletionSource.Task;
         public ScannerPage()
@@ -33,6 +34,7 @@ namespace TELROTRA.POPUP
             // A new source is made each time the page appears, so PopupClosedTask only holds a
             // usable task once the page has appeared. Read it after pushing the popup.
             _taskCompletionSource = new TaskCompletionSource<string>();
+            _detected = false;
         }
 
         protected override void OnDisappearing()
@@ -130,6 +132,8 @@ namespace TELROTRA.POPUP
 
         void CameraView_OnDetected(System.Object sender, BarcodeScanner.Mobile.Core.OnDetectedEventArg e)
         {
+            if (_detected) { return; }
+            _detected = true;
             var result_barcode = e.BarcodeResults;
             // As with gallery scans, only the first detected code becomes the result.
             result = result_barcode.FirstOrDefault().DisplayValue;
