@@ -99,13 +99,22 @@ namespace TELROTRA.PP
         }
         #endregion
         #region 버튼 이벤트 처리
+        // Set while a return request is running, so a repeated OK tap is ignored until it ends.
+        private bool isProcessing;
+
         // 작업처리
         private async void BUTTON_OK_Clicked(object sender, EventArgs e)
         {
             // The lambda is cast to Action, so it is async void: the busy wrapper cannot await the
-            // inner Process call and may end before the return finishes.
+            // inner Process call and may end before the return finishes; isProcessing covers the rest.
             await ClsModule.RunIsBusyTaskAsync((Action)(async () =>
             {
+                if (isProcessing)
+                {
+                    return;
+                }
+                isProcessing = true;
+
                 try
                 {
                     await Process(LOTNO.Text.ToUpper());
@@ -113,6 +122,10 @@ namespace TELROTRA.PP
                 catch (Exception ex)
                 {
                     ClsModule.GpMsgBox(ex.Message, "OK_Clicked");
+                }
+                finally
+                {
+                    isProcessing = false;
                 }
             }));
         }
