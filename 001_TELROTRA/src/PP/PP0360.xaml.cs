@@ -146,14 +146,22 @@ namespace TELROTRA.PP
             try
             {
                 string pv_strROUTINE = "PDA_PP0360_GET_GRID1";
-                string[] key = { "COCD", "PLANT_CD", "FROM_DATE", "TO_DATE",  "USER_ID", "LANG_SET" };
+                TELROTRA.Data.CommonData LINE = LINE_DIV.SelectedItem as TELROTRA.Data.CommonData;
+                TELROTRA.Data.CommonData SFT = SHIFT.SelectedItem as TELROTRA.Data.CommonData;
+                string[] key = { "COCD", "PLANT_CD", "S_DATE", "E_DATE", "LINE_DIV", "SHIFT", "USER_ID", "LANG_SET" };
                 object[] value = { Global_Variable.Cocd, Global_Variable.PlantCd, S_DATE.Date.Value.ToString("yyyyMMdd"), E_DATE.Date.Value.ToString("yyyyMMdd"),
+                        LINE == null ? "" : LINE.CODE.ToString(),  SFT == null ? "" : SFT.CODE.ToString(),
                         Global_Variable.gsUserID, Global_Variable.gsLangSet};
 
                 DataSet ds = await ClsModule.ExecuteDBWebService_PDA(pv_strROUTINE, key, value);
 
                 if (ClsModule.GfCheckDataSet(ds))
                 {
+                    mTempTable = ds.Tables[0];
+                    ClsModule.SetDataGrid(TABLE, ClsModule.DataViewToTable(ds.Tables[0], new string[] { "ITEMCD", "ITEM_NAME", "PLAN_QTY", "PROD_QTY",
+                        "DEF_QTY", "PLAN_DATE", "ORDERNO" }));
+                    TABLE.Columns["PROD_QTY"].FixedStyle = DevExpress.XamarinForms.DataGrid.FixedStyle.End;
+                    TABLE.Columns["DEF_QTY"].FixedStyle = DevExpress.XamarinForms.DataGrid.FixedStyle.End;
 
                     TABLE.SelectedItem = null;
                     ClsModule.GpPlaySound(Sound.OK);
