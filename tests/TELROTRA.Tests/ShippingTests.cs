@@ -117,6 +117,7 @@ namespace TELROTRA.Tests
             var d = Open("출하상차", "SD0054");
             d.Type("DONO", "20259999");
             ExpectBox(d, "PDA_SD0054_GET_DONO / 출하지시가 없습니다: 20259999");
+            d.Settle();
             Assert.Contains("TABLE (DataGridView): 0 rows", d.Show());
         }
 
