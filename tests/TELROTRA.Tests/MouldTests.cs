@@ -60,6 +60,8 @@ namespace TELROTRA.Tests
             d.Type("EQUIP_CD", "M-9999");
             Alerts(d, "PDA_MD1060_PROCESS / 등록되지 않은 금형입니다: M-9999");
             Assert.DoesNotContain("M-9999", Rows(d));
+            d.Type("LOC_CD", "R1-02");                   // a location with no moulds: the list is cleared
+            Assert.True(d.WaitFor(() => d.Text("TABLE") == "0 rows"), "rows:\n" + Rows(d));
         }
 
         [Fact]

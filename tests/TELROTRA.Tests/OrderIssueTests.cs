@@ -30,6 +30,7 @@ namespace TELROTRA.Tests
             d.Tap("LOTNO");
             d.Scan("l240501-0001");
             Assert.True(d.WaitFor(() => d.Text("WORKTOTAL") == "1"), d.Show());
+            Assert.Equal("100", d.Text("QTY"));
             Assert.Contains("RM-1001 | 브라켓 A | 300 | 100 | 1", d.Show());
         }
 

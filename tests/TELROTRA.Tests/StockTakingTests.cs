@@ -127,6 +127,13 @@ namespace TELROTRA.Tests
             Box(d, "OK / CHK");
             WaitText(d, "COUNT", "0");
             Assert.Equal("0 rows", d.Text("TABLE"));
+            d.Tap("LOC_CD");
+            d.Scan("M2-B02");                            // its lot is checked at M2-B01 today: no rows
+            d.Settle();
+            d.Tap("LOTNO");
+            d.Scan("LOT-M2B02-001");
+            WaitText(d, "COUNT", "1");
+            Assert.Contains("ITEM-B200 | LOT-M2B02-001 | 60", d.Show());
         }
 
         [Fact]
@@ -144,6 +151,10 @@ namespace TELROTRA.Tests
             d.Tap("LOTNO");                              // Enter left no field focused and both are filled
             d.Scan("LOT-M1A03-003");
             WaitText(d, "SCAN", "2");
+            d.Tap("LOTNO");
+            d.Scan("LOT-M1A03-002");                     // already checked: not counted again
+            d.Settle();
+            Assert.Equal("2", d.Text("SCAN"));
             string shown = d.Show();
             Assert.Contains("OK | ITEM-B200 | 25 | LOT-M1A03-002", shown);
             Assert.Contains("OK | ITEM-C300 | 10 | LOT-M1A03-003", shown);
