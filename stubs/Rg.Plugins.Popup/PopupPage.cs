@@ -59,7 +59,7 @@ namespace Rg.Plugins.Popup.Enums
 {
     public enum MoveAnimationOptions { Center, Left, Top, Right, Bottom }
 
-    // Only the target of an unused `using` alias in the app (SD/SD0063.3.xaml.cs).
+    // Only the target of an unused `using` alias in the app (SD/SD0063.TableData.cs).
     public enum PopupAnimation { }
 }
 
