@@ -1,6 +1,6 @@
 // Stand-in for the plant's web service TELROTRA_WebSvr.asmx (an ASMX service over the plant's database, not here).
 // Serves, on 127.0.0.1 only, what the app uses: the SOAP 1.1 document/literal web method ExecuteWebService_PDA as the
-// proxy in 002_TELROTRADroid/src/WebReference sends it (runs the MariaDB procedure procName, each value going to the
+// proxy in TELROTRA.Droid/WebReference sends it (runs the MariaDB procedure procName, each value going to the
 // procedure parameter of the same name, and answers every result set as one DataSet: schema + diffgram, or a SOAP
 // fault when the database fails), a GET of the .asmx (reachability check) and the files under wwwroot/AutoUpgrader.
 using System.Data;
