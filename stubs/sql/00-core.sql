@@ -1,6 +1,6 @@
 -- Stand-in for the plant's database (not here): the common tables, seed rows and procedures the app's start-up, login
--- and menus call through ExecuteWebService_PDA (shared/notes/core.md §4). stubs/server.sh loads every stubs/sql/*.sql
--- in name order into a fresh database on each start; screen files (e.g. 20-mm0012.sql) add their own.
+-- and menus call through ExecuteWebService_PDA. stubs/server.sh loads every stubs/sql/*.sql
+-- in name order into a fresh database on each start; screen files (e.g. 20-receipts.sql) add their own.
 -- Conventions for every file:
 --  * a procedure's parameters carry the names the app sends (COCD, PLANT_CD, ..., USER_ID, LANG_SET); a parameter the
 --    app does not send arrives as NULL. Inside a procedure an unqualified name means the parameter, so always qualify

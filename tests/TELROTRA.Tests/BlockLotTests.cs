@@ -5,7 +5,7 @@ using Xunit;
 namespace TELROTRA.Tests
 {
     // Blocking (MM0055), production lots (MM0060), kanban (MM0060_1) and line moves (MM0071) on the seed data of
-    // stubs/sql/23-g04.sql.
+    // stubs/sql/23-blocks-kanban.sql.
     public class BlockLotTests
     {
         static Device.Device Open(string sub, string code, string whDiv = "자재") => AppDriver.OpenScreen("자재관리", sub, code, whDiv);

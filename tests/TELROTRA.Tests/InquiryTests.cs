@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TELROTRA.Tests
 {
-    // The inquiry screens (MM5020-MM5079) on the seed of stubs/sql/26-g07.sql: receipts, lot stock and lot history.
+    // The inquiry screens (MM5020-MM5079) on the seed of stubs/sql/26-inquiries.sql: receipts, lot stock and lot history.
     public class InquiryTests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("자재관리", sub, code);

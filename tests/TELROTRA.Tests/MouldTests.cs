@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TELROTRA.Tests
 {
-    // The mould screens (MD), logged in to the mould division, on the rows of stubs/sql/27-g08.sql.
+    // The mould screens (MD), logged in to the mould division, on the rows of stubs/sql/27-moulds.sql.
     public class MouldTests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("금형관리", sub, code, "금형");

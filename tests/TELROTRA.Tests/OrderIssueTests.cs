@@ -3,7 +3,7 @@ using Xunit;
 namespace TELROTRA.Tests
 {
     // Issues against order lines (MM0072, MM0072_1), miscellaneous issues (MM0073) and moves by request (MM0074, MM0074_1),
-    // on the seed rows of stubs/sql/24-g05.sql; each test uses lots of its own.
+    // on the seed rows of stubs/sql/24-issues.sql; each test uses lots of its own.
     public class OrderIssueTests
     {
         static Device.Device Open(string caption, string code) => AppDriver.OpenScreen("자재관리", caption, code);

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TELROTRA.Tests
 {
-    // Production results and defects (PP0360 and its pop-ups) on the seed of stubs/sql/29-g10.sql: orders PO-0001..3
+    // Production results and defects (PP0360 and its pop-ups) on the seed of stubs/sql/29-production.sql: orders PO-0001..3
     // today (PO-0002 with 3 defects), PO-0004 three days ago (1 defect). Each test works on its own order.
     public class ProductionResultTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TELROTRA.Tests
 {
-    // Production stock on the line side (PP0050, PP0051, PP0071, PP0080) on the seed of stubs/sql/28-g09.sql.
+    // Production stock on the line side (PP0050, PP0051, PP0071, PP0080) on the seed of stubs/sql/28-line-stock.sql.
     public class ProductionStockTests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("생산관리", sub, code);

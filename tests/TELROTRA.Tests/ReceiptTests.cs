@@ -4,7 +4,7 @@ using Xunit;
 namespace TELROTRA.Tests
 {
     // Receipts and put-away (MM0012, MM0012_1, MM0040 with MM0040_1/_2, MM0041 with MM0041_1), run through the
-    // device on the seed rows of stubs/sql/20-g01.sql.
+    // device on the seed rows of stubs/sql/20-receipts.sql.
     public class ReceiptTests
     {
         static Device.Device d;

@@ -89,7 +89,7 @@ namespace TELROTRA.Tests
         }
 
         // A location then a lot on the hardware scanner alone: the location's lookup moves the cursor to the
-        // lot field, so the lot is received (MM0041, input type return, seed lot of stubs/sql/20-g01.sql).
+        // lot field, so the lot is received (MM0041, input type return, seed lot of stubs/sql/20-receipts.sql).
         [Fact]
         public void LocationThenLotScansLandInTheirOwnFieldsWithNoTouch()
         {

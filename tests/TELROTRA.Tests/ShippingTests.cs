@@ -3,7 +3,7 @@ using Xunit;
 namespace TELROTRA.Tests
 {
     // Loading pallets onto delivery orders (SD0054, SD0055 with their pickers), the ERP confirm and packing (SD0063),
-    // each on its own order or place of stubs/sql/30-g11.sql.
+    // each on its own order or place of stubs/sql/30-shipping.sql.
     public class ShippingTests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("출하관리", sub, code);

@@ -3,7 +3,7 @@ using Xunit;
 namespace TELROTRA.Tests
 {
     // Work-order input (MM0045), lot moves (MM0050), material returns (MM0050_2) and relabelling (MM0051),
-    // each on its own seed lot of stubs/sql/22-g03.sql.
+    // each on its own seed lot of stubs/sql/22-input-moves.sql.
     public class StockMoveTests
     {
         static Device.Device Open(string sub, string code) => AppDriver.OpenScreen("자재관리", sub, code);

@@ -4,7 +4,7 @@ using Xunit;
 namespace TELROTRA.Tests
 {
     // Stock-taking (MM0080, MM0080_1, MM0080_3), location stock check (MM0084, MM0084_1) and location lot check (MM0090),
-    // each test on its own warehouse locations of stubs/sql/25-g06.sql.
+    // each test on its own warehouse locations of stubs/sql/25-stocktaking.sql.
     public class StockTakingTests
     {
         static void Pause() => Thread.Sleep(200);

@@ -245,7 +245,7 @@ BEGIN
   END IF;
 END //
 
--- PDA_MM0050_GET_LOC_CD is in 22-g03.sql, PDA_MM0050_GET_POP_LOC in 00-core.sql.
+-- PDA_MM0050_GET_LOC_CD is in 22-input-moves.sql, PDA_MM0050_GET_POP_LOC in 00-core.sql.
 
 -- I: a printed label goes into stock at the location, owned by the customer; other: a lot of that customer at the
 -- location leaves stock again.

@@ -1,5 +1,5 @@
 -- Stand-in for the plant's database (not here): receipts and put-away (MM0012, MM0012_1, MM0040, MM0040_1, MM0040_2,
--- MM0041, MM0041_1; shared/notes/g01-mm0012-0041.md §4). Conventions: 00-core.sql.
+-- MM0041, MM0041_1). Conventions: 00-core.sql.
 -- A vendor ships a receipt (RCV_RECEIPT) with its lines (RCV_LINE) and packed lots (RCV_LOT, STATUS 'P'); MM0012
 -- confirms it into a warehouse (lines REC_QTY = OUT_QTY, lots 'R'); MM0040 puts received lots into a location (lots 'I',
 -- line IN_QTY += lot QTY); MM0041 books loose lots (STATUS 'N', no receipt) into a warehouse/location by input type.

@@ -1,6 +1,6 @@
 -- Stand-in for the plant's database (not here): blocking lots in quarantine warehouses (MM0055, MM0055_1), production
--- lots (MM0060), the kanban board (MM0060_1, PDA_COMMON_GET_KANBAN*) and line moves by order (MM0071, MM0071_1)
--- (shared/notes/g04-mm0055-0071.md). Conventions: 00-core.sql.
+-- lots (MM0060), the kanban board (MM0060_1, PDA_COMMON_GET_KANBAN*) and line moves by order (MM0071, MM0071_1).
+-- Conventions: 00-core.sql.
 
 -- Lots these screens scan: item, quantity, production date, where they lie and whether they are blocked.
 CREATE TABLE WORK_LOT (COCD VARCHAR(10), PLANT_CD VARCHAR(10), LOTNO VARCHAR(50), ITEMCD VARCHAR(30) NOT NULL,

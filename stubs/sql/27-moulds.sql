@@ -1,6 +1,6 @@
 -- Stand-in for the plant's database (not here): moulds, their inspection plans, repair (downtime) requests and the
 -- spare parts issued to them, with the procedures the MD screens call (MD1041, MD1060, MD1080, MD1080_1, MD1080_2,
--- MD5040, MD5071), written from their callers (shared/notes/g08-md.md §4). Conventions: see 00-core.sql.
+-- MD5040, MD5071), written from their callers. Conventions: see 00-core.sql.
 
 CREATE TABLE MOLD (COCD VARCHAR(10), PLANT_CD VARCHAR(10), MOLDCD VARCHAR(20), MOLD_NAME VARCHAR(100), MOLD_NO VARCHAR(20),
   EQUIP_NAME VARCHAR(100), MFG_DATE VARCHAR(8), TOTAL_SHOT INT NOT NULL DEFAULT 0, LMTD_SHOT INT NOT NULL DEFAULT 0,

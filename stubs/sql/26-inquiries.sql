@@ -1,7 +1,6 @@
--- Stand-in for the plant's database (not here): the inquiry screens MM5020, MM5041, MM5070, MM5071, MM5072, MM5079
--- (shared/notes/g07-mm5000.md). They only read; they read the tables that receipts, moves and issues write:
+-- Stand-in for the plant's database (not here): the inquiry screens MM5020, MM5041, MM5070, MM5071, MM5072, MM5079.
+-- They only read; they read the tables that receipts, moves and issues write:
 -- items, vendors, receipt lines, the stock of each lot (one lot = one label in one location) and each lot's transactions.
--- The processing screens are meant to write these same tables (see coord/requests-g07.md).
 
 CREATE TABLE ITEM (COCD VARCHAR(10), PLANT_CD VARCHAR(10), ITEMCD VARCHAR(30), ITEM_NAME VARCHAR(100),
   ITEM_NAME_EN VARCHAR(100), PRIMARY KEY (COCD, PLANT_CD, ITEMCD));
