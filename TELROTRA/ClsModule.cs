@@ -128,7 +128,7 @@ namespace TELROTRA
 
                     if (PopupNavigation.Instance.PopupStack.Contains(loading))
                     {
-                        loading.PopAsncy();
+                        loading.PopAsync();
                     }
                 }
                 catch
@@ -531,7 +531,7 @@ namespace TELROTRA
             }
         }
 
-        public static async void SetFoucs(TextEdit edit)
+        public static async void SetFocus(TextEdit edit)
         {
             await Task.Delay(100);
             edit.SelectAll();

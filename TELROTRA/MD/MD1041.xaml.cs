@@ -64,7 +64,7 @@ namespace TELROTRA.MD
             try
             {
                 await GetData();
-                ClsModule.SetFoucs(MOLD_CD);
+                ClsModule.SetFocus(MOLD_CD);
             }
             catch (Exception ex)
             {
@@ -84,7 +84,7 @@ namespace TELROTRA.MD
                     // The list is reloaded after saving so the grid shows the stored result;
                     // GetData clears the selection, so a second save needs a new row pick.
                     await GetData();
-                    ClsModule.SetFoucs(MOLD_CD);
+                    ClsModule.SetFocus(MOLD_CD);
                 }
                 catch (Exception ex)
                 {
@@ -103,7 +103,7 @@ namespace TELROTRA.MD
                  // The code is upper-cased before the lookup, and the upper-case form is written
                  // back to the box only when a mold row is found.
                  await GetMoldInfo(MOLD_CD.Text.ToUpper());
-                 ClsModule.SetFoucs(MOLD_CD);
+                 ClsModule.SetFocus(MOLD_CD);
             }
             catch (Exception ex)
             {
@@ -120,7 +120,7 @@ namespace TELROTRA.MD
 
             try
             {
-                ClsModule.SetFoucs(MOLD_CD);
+                ClsModule.SetFocus(MOLD_CD);
             }
             catch
             {
@@ -128,15 +128,15 @@ namespace TELROTRA.MD
         }
         private void DATE_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(MOLD_CD);
+            ClsModule.SetFocus(MOLD_CD);
         }
         private void CHK_DIV_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(MOLD_CD);
+            ClsModule.SetFocus(MOLD_CD);
         }
         private void JUDGE_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(MOLD_CD);
+            ClsModule.SetFocus(MOLD_CD);
         }
 
         #endregion
@@ -170,7 +170,7 @@ namespace TELROTRA.MD
                 // InitForm is async void, so the constructor returns before they are loaded.
                 await ClsModule.GetCommonData(CHK_DIV, "P_CODE_DEF", "CHK_DIV", "C02", "");
                 await ClsModule.GetCommonData(JUDGMENT, "P_CODE_DEF", "PM_JUDGE", "P02", "");
-                ClsModule.SetFoucs(MOLD_CD);
+                ClsModule.SetFocus(MOLD_CD);
             }
             catch (Exception ex)
             {

@@ -73,7 +73,7 @@ namespace TELROTRA.MD
                     TABLE.ItemsSource = null;
                     LOC_CD.Text ="";
                     EQUIP_CD.Text = "";
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                 }
                 catch (Exception ex)
                 {
@@ -93,7 +93,7 @@ namespace TELROTRA.MD
                     // the mould just registered; both read LOC_CD.Text at the moment they run.
                     await Process();
                     await GetEquipInfo(LOC_CD.Text);
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                 }
                 catch (Exception ex)
                 {
@@ -109,7 +109,7 @@ namespace TELROTRA.MD
                 // Focus moves to the mould field only after the location list has loaded, so the
                 // next scan lands in EQUIP_CD.
                 await GetEquipInfo(LOC_CD.Text);
-                ClsModule.SetFoucs(EQUIP_CD);
+                ClsModule.SetFocus(EQUIP_CD);
             }
             catch (Exception ex)
             {
@@ -128,7 +128,7 @@ namespace TELROTRA.MD
                 await GetEquipInfo(LOC_CD.Text);
                 // Focus goes back to location, so the scan after a mould starts a new location
                 // lookup.
-                ClsModule.SetFoucs(LOC_CD);                
+                ClsModule.SetFocus(LOC_CD);                
             }
             catch (Exception ex)
             {
@@ -144,7 +144,7 @@ namespace TELROTRA.MD
             {
                 // A tap on a row only returns focus to the location field; rows are shown and
                 // never edited here.
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch { }
         }
@@ -174,7 +174,7 @@ namespace TELROTRA.MD
                 TextEditList.Add(EQUIP_CD);
                 TITLE.Text = Global_Variable.gsPageTitle;
                 WH_TITLE.Text = Global_Variable.gsWhDiv;
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception e)
             {

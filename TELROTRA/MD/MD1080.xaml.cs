@@ -82,7 +82,7 @@ namespace TELROTRA.MD
                 try
                 {
                     await GetHist();
-                    ClsModule.SetFoucs(EQUIP_CD);
+                    ClsModule.SetFocus(EQUIP_CD);
                 }
                 catch (Exception sf)
                 {
@@ -138,7 +138,7 @@ namespace TELROTRA.MD
                     // reflects the server after a save attempt.
                     await Process();
                     await GetHist();
-                    ClsModule.SetFoucs(EQUIP_CD);
+                    ClsModule.SetFocus(EQUIP_CD);
                 }
                 catch (Exception sf)
                 {
@@ -154,7 +154,7 @@ namespace TELROTRA.MD
                 // The code is upper-cased before the lookup and written back to the field, so the
                 // field matches what was sent to the server.
                 await GetEquipInfo(EQUIP_CD.Text.ToUpper());
-                ClsModule.SetFoucs(EQUIP_CD);
+                ClsModule.SetFocus(EQUIP_CD);
             }
             catch (Exception sf)
             {
@@ -184,12 +184,12 @@ namespace TELROTRA.MD
 
         private void DATE_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(EQUIP_CD);
+            ClsModule.SetFocus(EQUIP_CD);
         }
 
         private void DWTMCD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(EQUIP_CD);
+            ClsModule.SetFocus(EQUIP_CD);
         }
 
         private void Scanner_Clicked(object sender, EventArgs e)
@@ -218,7 +218,7 @@ namespace TELROTRA.MD
 
                 await ClsModule.GetCommonData(DWTMCD, "", "EQ_DWTMCD");
 
-                ClsModule.SetFoucs(EQUIP_CD);
+                ClsModule.SetFocus(EQUIP_CD);
             }
             catch (Exception sf)
             {
@@ -293,7 +293,7 @@ namespace TELROTRA.MD
                     if (ClsModule.GfCheckDataSet(ds) == true)
                     {
                         await GetHist();
-                        ClsModule.SetFoucs(EQUIP_CD);
+                        ClsModule.SetFocus(EQUIP_CD);
                         ClsModule.GpPlaySound(Sound.OK);
                     }
                     else

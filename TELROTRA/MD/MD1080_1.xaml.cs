@@ -72,7 +72,7 @@ namespace TELROTRA.MD
                 try
                 {
                     await SUB_M_Process();
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                 }
                 catch (Exception ex)
                 {
@@ -101,7 +101,7 @@ namespace TELROTRA.MD
                 // The scanned or typed text is upper-cased before lookup. The box is then
                 // overwritten with the location code the server returns.
                 await GetLocCd(LOC_CD.Text.ToUpper());
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -121,7 +121,7 @@ namespace TELROTRA.MD
                 ITEMCD.Text = SelData.ITEMCD;
                 OUT_QTY.Text = SelData.OUT_QTY;
                 USE_QTY.Text = SelData.USE_QTY;
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -130,7 +130,7 @@ namespace TELROTRA.MD
         }
          private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
          private void Scanner_Clicked(object sender, EventArgs e)
         {
@@ -158,7 +158,7 @@ namespace TELROTRA.MD
                 WH_TITLE.Text = Global_Variable.gsWhDiv;
                 await ClsModule.GetCommonData(WH_CD, "WH_CD", "R", "", "");
                 await GetItemCd();
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {

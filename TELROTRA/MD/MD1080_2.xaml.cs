@@ -65,7 +65,7 @@ namespace TELROTRA.MD
                 try
                 {
                     await SUB_R2_PROCESS();
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                 }
                 catch (Exception ex)
                 {
@@ -108,7 +108,7 @@ namespace TELROTRA.MD
                 // Reached only when no row matched the code. The short delay lets the completed
                 // event finish before focus goes back to the location field for another scan.
                 await System.Threading.Tasks.Task.Delay(100);
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -123,7 +123,7 @@ namespace TELROTRA.MD
             }
             try
             {
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch
             {
@@ -153,7 +153,7 @@ namespace TELROTRA.MD
                 WH_TITLE.Text = Global_Variable.gsWhDiv;
 
                 await GetReItemCd();
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {

@@ -104,7 +104,7 @@ namespace TELROTRA.MD
 				TITLE.Text = Global_Variable.gsPageTitle;
 				WH_TITLE.Text = Global_Variable.gsWhDiv;
 
-				ClsModule.SetFoucs(EQUIP_CD);
+				ClsModule.SetFocus(EQUIP_CD);
 			}
 			catch (Exception ex)
 			{
@@ -163,7 +163,7 @@ namespace TELROTRA.MD
 
 				// Focus returns to the code box after each lookup so the next scan can follow at
 				// once.
-				ClsModule.SetFoucs(EQUIP_CD);
+				ClsModule.SetFocus(EQUIP_CD);
 			}
 			catch (Exception ex)
 			{

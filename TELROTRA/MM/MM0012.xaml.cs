@@ -106,7 +106,7 @@ namespace TELROTRA.MM
                 }
 
                 // Focus returns to the receipt field so the next scan lands there without a tap.
-                ClsModule.SetFoucs(RECEIVE_CD);
+                ClsModule.SetFocus(RECEIVE_CD);
             }
             catch (Exception ex)
             {
@@ -128,7 +128,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(RECEIVE_CD);
+            ClsModule.SetFocus(RECEIVE_CD);
         }
 
         private void CHECK_AUTO_CheckedChanged(object sender, EventArgs e)

@@ -166,7 +166,7 @@ namespace TELROTRA.MM
                 {
                     await Process(LOTNO.Text.ToUpper());
                 }
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(object sender, System.EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
 
         private void Scanner_Clicked(object sender, System.EventArgs e)
@@ -249,7 +249,7 @@ namespace TELROTRA.MM
                 await ClsModule.GetCommonData(WH_CD, "WH_CD", Global_Variable.gsWhDiv, "", "");
                 await ClsModule.GetCommonData(VEND_CD, "M_VENDCD", "", "", "");
 
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -306,14 +306,14 @@ namespace TELROTRA.MM
 
                     ClsModule.GpSetWhcd(WH_CD, ds.Tables[ds.Tables.Count - 1].Rows[0]["WH_CD"].ToString());   //창고 셋팅
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
                     // On an unknown location, focus stays on LOC_CD with an error sound so the
                     // worker can rescan.
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

@@ -121,7 +121,7 @@ namespace TELROTRA.MM
                     await Process(BARCODE);
                 }
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -134,7 +134,7 @@ namespace TELROTRA.MM
             {
                 await GetLOC_CD(LOC_CD.Text.ToUpper());
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -144,7 +144,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
         private async void LOC_Clicked(object sender, EventArgs e)
         {
@@ -327,7 +327,7 @@ namespace TELROTRA.MM
                     // location.
                     ClsModule.GpSetWhcd(WH_CD, ds.Tables[ds.Tables.Count - 1].Rows[0]["WH_CD"].ToString());
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else

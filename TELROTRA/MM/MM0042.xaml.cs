@@ -62,7 +62,7 @@ namespace TELROTRA.MM
                 try
                 {
                     await Process(LOTNO.Text.ToUpper());
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                 }
                 catch (Exception ex)
                 {
@@ -97,7 +97,7 @@ namespace TELROTRA.MM
                 // With auto mode on, a scan is looked up and then booked at once; otherwise the
                 // user confirms with OK, which books whatever LOTNO then holds.
                 if (CHECK_AUTO.IsChecked == true && lotNoFound) await Process(BARCODE);
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -146,7 +146,7 @@ namespace TELROTRA.MM
                 // swallows.
                 TableData data = e.Item as TableData;
                 ORD_SEQ.Text = data.SEQ.Trim();
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch
             {
@@ -194,7 +194,7 @@ namespace TELROTRA.MM
                 this.WH_TITLE.Text = Global_Variable.gsWhDiv;
 
                 await ClsModule.GetCommonData(PROC_DIV, "", "PROC_DIV", "", "I");
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -278,13 +278,13 @@ namespace TELROTRA.MM
                     // focus change.
                     TABLE.ItemsSource = GetTableData(ds.Tables[0]);
                     TABLE.SelectedItem = null;
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
                     ClsModule.GpPlaySound(Sound.NG);
-                    ClsModule.SetFoucs(ORDERNO);
+                    ClsModule.SetFocus(ORDERNO);
                 }
             }
             catch (Exception ex)

@@ -177,7 +177,7 @@ namespace TELROTRA.MM
                     // the lot field for the next scan.
                     await Process(LOTNO.Text.ToUpper());
                     await GetORD_DETAIL(ORDERNO.Text.ToUpper());
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                 }
                 catch (Exception ex)
                 {
@@ -221,7 +221,7 @@ namespace TELROTRA.MM
                     await Process(readData);
                 }
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -368,12 +368,12 @@ namespace TELROTRA.MM
                     // no row stays selected from the previous load.
                     TABLE.ItemsSource = GetTableData(ds.Tables[0]);
                     TABLE.SelectedItem = null;
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(ORDERNO);
+                    ClsModule.SetFocus(ORDERNO);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }
@@ -421,12 +421,12 @@ namespace TELROTRA.MM
                 {
                     // The location returned by the backend replaces the typed value.
                     LOC_CD.Text = ds.Tables[0].Rows[0]["LOC_CD"].ToString();
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

@@ -142,7 +142,7 @@ namespace TELROTRA.MM
                     // the booking then sends.
                     await GetLOTNO_INFO(LOTNO.Text.ToUpper());
                     await Process(LOTNO.Text.ToUpper());
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                 }
                 catch (Exception ex)
                 {
@@ -185,7 +185,7 @@ namespace TELROTRA.MM
                     await Process(BARCODE);
                 }
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -211,7 +211,7 @@ namespace TELROTRA.MM
         #region WH_CD SelectionChanged : WH_CD_SelectionChanged(sender, e)
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
         #endregion
 
@@ -316,7 +316,7 @@ namespace TELROTRA.MM
                 await ClsModule.GetCommonData(PROC_DIV, "", "PROC_DIV", "", "I");
                 await ClsModule.GetCommonData(WH_CD, "WH_CD", Global_Variable.gsWhDiv, "", "");
 
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -482,7 +482,7 @@ namespace TELROTRA.MM
                     ClsModule.GpSetWhcd(WH_CD, ds.Tables[0].Rows[0]["WH_CD"].ToString());
                     // Focus moves to the lot field so the next scan is a lot, the usual step after
                     // a location.
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else

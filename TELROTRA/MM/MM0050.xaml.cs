@@ -122,7 +122,7 @@ namespace TELROTRA.MM
                 }
 
                 // Focus goes back to the lot entry so the next lot can be scanned straight away.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -145,7 +145,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(M_LOC_CD);
+            ClsModule.SetFocus(M_LOC_CD);
         }
 
         private async void LOC_Clicked(object sender, EventArgs e)
@@ -357,12 +357,12 @@ namespace TELROTRA.MM
                     // warehouse follows the location that was found.
                     ClsModule.GpSetWhcd(M_WH_CD, ds.Tables[0].Rows[0]["WH_CD"].ToString());
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(M_LOC_CD);
+                    ClsModule.SetFocus(M_LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

@@ -113,7 +113,7 @@ namespace TELROTRA.MM
             try
             {
                 await GetLOTNO_INFO(LOTNO.Text.ToUpper());
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {

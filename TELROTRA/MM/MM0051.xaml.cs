@@ -77,7 +77,7 @@ namespace TELROTRA.MM
                 await GetLOTNO_INFO(B_LOTNO.Text.ToUpper(), "B");
                 // Focus moves to the after-lot field only after the before-lot lookup has
                 // finished.
-                ClsModule.SetFoucs(A_LOTNO);
+                ClsModule.SetFocus(A_LOTNO);
             }
             catch (Exception ex)
             {
@@ -105,7 +105,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(B_LOTNO);
+            ClsModule.SetFocus(B_LOTNO);
         }
 
         /// <summary>

@@ -165,7 +165,7 @@ namespace TELROTRA.MM
                     await Process(LOTNO.Text.ToUpper());
                 }
                 // Focus goes back to LOTNO so the next lot can be scanned straight away.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -175,7 +175,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(System.Object sender, System.EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
 
         private void Scanner_Clicked(object sender, EventArgs e)
@@ -228,7 +228,7 @@ namespace TELROTRA.MM
 
                 await ClsModule.GetCommonData(WH_CD, "PQ_WH_CD", Global_Variable.gsWhDiv, "Q11");
 
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -299,14 +299,14 @@ namespace TELROTRA.MM
                     // picked before.
                     ClsModule.GpSetWhcd(WH_CD, ds.Tables[ds.Tables.Count - 1].Rows[0]["WH_CD"].ToString());
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
                     // On an unknown location, focus stays on LOC_CD for a rescan and the NG sound
                     // plays.
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

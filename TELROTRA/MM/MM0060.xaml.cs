@@ -65,7 +65,7 @@ namespace TELROTRA.MM
                 // The lot number is upper-cased before it is sent, so the procedure and the
                 // duplicate check always see upper case.
                 await Process(LOTNO.Text.ToUpper());
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {

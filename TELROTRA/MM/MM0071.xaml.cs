@@ -108,7 +108,7 @@ namespace TELROTRA.MM
             {
                 await GetORD_ORDERNO(ORDERNO.Text.ToUpper());
                 await GetORD_DETAIL(ORDERNO.Text.ToUpper());
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception x)
             {
@@ -132,7 +132,7 @@ namespace TELROTRA.MM
                 }
                 // Focus goes back to LOTNO whether or not the lot was found, so the next scan
                 // lands there.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception x)
             {

@@ -109,7 +109,7 @@ namespace TELROTRA.MM
                 try
                 {
                     await Process(LOTNO.Text.ToUpper());
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                 }
                 catch (Exception ex)
                 {
@@ -181,7 +181,7 @@ namespace TELROTRA.MM
                 }
 
                 // Focus returns to LOTNO whether or not the post ran, ready for the next label.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -252,7 +252,7 @@ namespace TELROTRA.MM
                 await ClsModule.GetCommonData(PROC_DIV, "", "PROC_DIV", "", "I");
 
                 //포커스
-                ClsModule.SetFoucs(ORDERNO);
+                ClsModule.SetFocus(ORDERNO);
             }
             catch (Exception ex)
             {
@@ -330,12 +330,12 @@ namespace TELROTRA.MM
                     // again before posting.
                     TABLE.ItemsSource = GetTableData(ds.Tables[0]);
                     TABLE.SelectedItem = null;
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(ORDERNO);
+                    ClsModule.SetFocus(ORDERNO);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

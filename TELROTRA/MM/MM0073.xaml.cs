@@ -97,7 +97,7 @@ namespace TELROTRA.MM
                     await this.Process(BARCODE);
                 }
                 // Focus goes back to the lot field so the next scan lands there.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -137,7 +137,7 @@ namespace TELROTRA.MM
 
         private void VENDCD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOTNO);
+            ClsModule.SetFocus(LOTNO);
         }
         private void Scanner_Clicked(object sender, EventArgs e)
         {

@@ -94,7 +94,7 @@ namespace TELROTRA.MM
             try
             {
                 await GetOrderList(ORDERNO.Text);
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -116,7 +116,7 @@ namespace TELROTRA.MM
 
                 await Process(ReaderData);
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -140,7 +140,7 @@ namespace TELROTRA.MM
                     {
                         ORDERNO.Text = ReaderData.ToUpper();
                         await GetOrderList(ORDERNO.Text);
-                        ClsModule.SetFoucs(LOTNO);
+                        ClsModule.SetFocus(LOTNO);
                     }
                 }
                 catch (Exception ex)

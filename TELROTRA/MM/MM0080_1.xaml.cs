@@ -123,7 +123,7 @@ namespace TELROTRA.MM
 
                         await Process(LOTNO.Text);
 
-                        ClsModule.SetFoucs(LOTNO);
+                        ClsModule.SetFocus(LOTNO);
                     }
                 }
                 catch (Exception ex)
@@ -181,7 +181,7 @@ namespace TELROTRA.MM
 
                 await Process(lotStr);
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -410,12 +410,12 @@ namespace TELROTRA.MM
 
                     TOT_QTY.Text = dsView.Tables[0].Rows[0]["TOT_QTY"].ToString();
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                 }
 
                 // COUNT comes from whatever the grid holds now, which is zero after a failed

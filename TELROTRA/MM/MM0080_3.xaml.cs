@@ -193,7 +193,7 @@ namespace TELROTRA.MM
                 {
                     ClsModule.GpPlaySound(Sound.NG);
                 }
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {

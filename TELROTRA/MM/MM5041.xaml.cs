@@ -80,7 +80,7 @@ namespace TELROTRA.MM
                 try
                 {
                     await Process();
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                 }
                 catch (Exception ex)
                 {
@@ -101,7 +101,7 @@ namespace TELROTRA.MM
                 LOTNO.Text = sh;
 
                 await Process();
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {

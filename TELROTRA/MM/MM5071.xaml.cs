@@ -100,7 +100,7 @@ namespace TELROTRA.MM
 
                 // Focus goes back to the lot field after every query, whatever the result, so the
                 // next lot can be scanned at once.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception err)
             {
@@ -131,7 +131,7 @@ namespace TELROTRA.MM
         /// </summary>
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
 
         //QR READER일때 스켄된 결과 적용 처리
@@ -259,12 +259,12 @@ namespace TELROTRA.MM
 
                     // On a valid location the cursor moves on to the lot field. On a rejected one
                     // it stays on the location field so the worker can rescan it.
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

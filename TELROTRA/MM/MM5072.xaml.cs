@@ -94,7 +94,7 @@ namespace TELROTRA.MM
                 await Process();
 
                 // Focus goes back to the lot field so the next lot can be scanned straight away.
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -127,7 +127,7 @@ namespace TELROTRA.MM
         {
             // Choosing a warehouse moves focus to the location field, which follows it in the scan
             // order.
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace TELROTRA.MM
                     // On a valid location, the warehouse is set again from the chosen code and
                     // focus moves on to the lot.
                     ClsModule.GpSetWhcd(WH_CD, WhItem.CODE);
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
 
                     ClsModule.GpPlaySound(Sound.OK);
                 }
@@ -277,7 +277,7 @@ namespace TELROTRA.MM
                 {
                     // On an invalid location, focus stays in the location field so it can be
                     // rescanned.
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

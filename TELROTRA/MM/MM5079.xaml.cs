@@ -102,7 +102,7 @@ namespace TELROTRA.MM
             try
             {
                 await Process();
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {

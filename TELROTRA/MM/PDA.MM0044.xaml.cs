@@ -141,12 +141,12 @@ namespace TELROTRA.MM
                     // Process reads it.
                     await GetLOTNO_INFO(LOTNO.Text.ToUpper());
 
-                    if (!lotnoFound) { ClsModule.SetFoucs(LOTNO); return; }
+                    if (!lotnoFound) { ClsModule.SetFocus(LOTNO); return; }
 
                     // The OK button saves whether or not auto-save is checked.
                     await Process(LOTNO.Text.ToUpper());
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                 }
                 catch (Exception ex)
                 {
@@ -157,7 +157,7 @@ namespace TELROTRA.MM
 
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace TELROTRA.MM
                     await Process(BARCODE);
                 }
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -247,7 +247,7 @@ namespace TELROTRA.MM
                 await ClsModule.GetCommonData(WH_CD, "WH_CD", Global_Variable.gsWhDiv, "", "");
                 await ClsModule.GetCommonData(VEND_CD, "CUST", "", "", "");
 
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {
@@ -320,14 +320,14 @@ namespace TELROTRA.MM
                     LOC_NM.Text = ds.Tables[0].Rows[0]["LOC_NM"].ToString();
 
                     // A valid location moves focus to the lot field, ready for the next scan.
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
 
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
                     // On failure focus stays on the location so the user can rescan.
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
 
                     ClsModule.GpPlaySound(Sound.NG);
                 }

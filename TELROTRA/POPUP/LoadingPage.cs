@@ -24,7 +24,7 @@ namespace TELROTRA.POPUP {
         /// async void means callers cannot await the removal, and any exception from
         /// RemovePageAsync is not returned to the caller.
         /// </summary>
-        public async void PopAsncy()
+        public async void PopAsync()
         {
             // Removing a page that is not on the popup stack is avoided, so calling this twice or
             // after a background tap has closed the page does nothing.

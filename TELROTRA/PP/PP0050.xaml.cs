@@ -137,7 +137,7 @@ namespace TELROTRA.PP
             try
             {
                 await GetLOTNO_INFO(LOTNO.Text.ToUpper());
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -161,7 +161,7 @@ namespace TELROTRA.PP
         // 이동요청창고 처리시
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(M_LOC_CD);
+            ClsModule.SetFocus(M_LOC_CD);
         }
 
         // 바코드 스캔 이벤트
@@ -369,13 +369,13 @@ namespace TELROTRA.PP
 
                     // On success, focus moves to the lot field so the next scan lands there; on
                     // failure it stays on the location.
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
 
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(M_LOC_CD);
+                    ClsModule.SetFocus(M_LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                     return;
                 }

@@ -86,7 +86,7 @@ namespace TELROTRA.PP
                 if (CHECK_AUTO.IsChecked == true)
                     await Process(LOTNO.Text.ToUpper());
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
 
             }
             catch (Exception ex)
@@ -110,7 +110,7 @@ namespace TELROTRA.PP
 
         private void WH_CD_SelectionChanged(object sender, EventArgs e)
         {
-            ClsModule.SetFoucs(LOC_CD);
+            ClsModule.SetFocus(LOC_CD);
         }
 
         private void Scanner_Clicked(object sender, EventArgs e)
@@ -252,13 +252,13 @@ namespace TELROTRA.PP
                     // The warehouse picker follows the location's own warehouse, so a worker never
                     // has to choose it by hand after a good scan.
                     ClsModule.GpSetWhcd(WH_CD, ds.Tables[0].Rows[0]["WH_CD"].ToString());
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
                     // On a failed lookup focus stays on the location field for a rescan.
-                    ClsModule.SetFoucs(LOC_CD);
+                    ClsModule.SetFocus(LOC_CD);
                     ClsModule.GpPlaySound(Sound.NG);
                 }
             }

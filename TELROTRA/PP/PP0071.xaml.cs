@@ -124,7 +124,7 @@ namespace TELROTRA.PP
                 // location.
                 await GET_ITEMCD(LOC_CD.Text.ToUpper());
                 // Focus returns to the location field, ready for the next scan.
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {

@@ -91,7 +91,7 @@ namespace TELROTRA.PP
                 // so the same location code is used for the list and for the save.
                 await GET_ITEMCD(LOC_CD.Text.ToUpper());
                 // Focus goes back to the location field so the next scan lands there.
-                ClsModule.SetFoucs(LOC_CD);
+                ClsModule.SetFocus(LOC_CD);
             }
             catch (Exception ex)
             {

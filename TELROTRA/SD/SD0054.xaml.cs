@@ -193,7 +193,7 @@ namespace TELROTRA.SD
                 }
                 await GetDO_DETAIL(DONO.Text.ToUpper(), false);
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (System.Exception ex)
             {
@@ -318,7 +318,7 @@ namespace TELROTRA.SD
                 {
                     ClsModule.SetDataGrid(TABLE, ClsModule.DataViewToTable(ds.Tables[0], new string[] { "SEQ", "ITEMCD", "ITEM_NAME", "CUST_ITEMCD", "DO_QTY", "RST_QTY" }));
 
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
                     // Sound is played only when the order is picked or entered. Refreshes after
                     // each lot scan pass false, and Process plays its own sound.
                     if (IsSound)
@@ -326,7 +326,7 @@ namespace TELROTRA.SD
                 }
                 else
                 {
-                    ClsModule.SetFoucs(DONO);
+                    ClsModule.SetFocus(DONO);
                     if (IsSound)
                         ClsModule.GpPlaySound(Sound.NG);
                 }

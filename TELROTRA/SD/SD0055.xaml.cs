@@ -198,7 +198,7 @@ namespace TELROTRA.SD
                 }
 
                 await GetDO_DETAIL(DONO.Text.ToUpper(), false);
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
@@ -328,14 +328,14 @@ namespace TELROTRA.SD
                     // CONFIRM_QTY values Process set locally.
                     TABLE.ItemsSource = GetTableData(ds.Tables[0]);
                     TABLE.SelectedItem = null;
-                    ClsModule.SetFoucs(LOTNO);
+                    ClsModule.SetFocus(LOTNO);
 
                     if(IsSound==true)
                         ClsModule.GpPlaySound(Sound.OK);
                 }
                 else
                 {
-                    ClsModule.SetFoucs(DONO);
+                    ClsModule.SetFocus(DONO);
 
                     if (IsSound == true)
                         ClsModule.GpPlaySound(Sound.NG);

@@ -86,7 +86,7 @@ namespace TELROTRA.SD
 
                 await GetLOTNO_INFO(sLotNo);
 
-                ClsModule.SetFoucs(LOTNO);
+                ClsModule.SetFocus(LOTNO);
             }
             catch (Exception ex)
             {
