@@ -64,7 +64,7 @@ namespace TELROTRA.MM
         #region "Control Event 선언"
         private async void BUTTON_OK_Clicked(object sender, EventArgs e)
         {
-            await ClsModule.RunIsBusyTaskAsync((Action)(async () =>
+            await ClsModule.RunIsBusyTaskAsync(async () =>
             {
                 try
                 {
@@ -78,7 +78,7 @@ namespace TELROTRA.MM
                     ClsModule.GpMsgBox(exception.Message, "Exception");
                     return;
                 }
-            }));
+            });
         }
 
         private async void LOTNO_Completed(object sender, EventArgs e)

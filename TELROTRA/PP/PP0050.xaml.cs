@@ -105,9 +105,9 @@ namespace TELROTRA.PP
         // 작업처리
         private async void BUTTON_OK_Clicked(object sender, EventArgs e)
         {
-            // The lambda is cast to Action, so it is async void: the busy wrapper cannot await the
+            // The lambda becomes an Action, so it is async void: the busy wrapper cannot await the
             // inner Process call and may end before the return finishes; isProcessing covers the rest.
-            await ClsModule.RunIsBusyTaskAsync((Action)(async () =>
+            await ClsModule.RunIsBusyTaskAsync(async () =>
             {
                 if (isProcessing)
                 {
@@ -127,7 +127,7 @@ namespace TELROTRA.PP
                 {
                     isProcessing = false;
                 }
-            }));
+            });
         }
 
         #region 입력 이벤트 처리
