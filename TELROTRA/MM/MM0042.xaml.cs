@@ -94,8 +94,8 @@ namespace TELROTRA.MM
 
                 LOTNO.Text = BARCODE;
                 await GetLotNo(BARCODE);
-                // With auto mode on, a scan is looked up and then booked at once; otherwise the
-                // user confirms with OK, which books whatever LOTNO then holds.
+                // With auto mode on, a scan whose lookup finds the lot is booked at once; otherwise
+                // the user confirms with OK, which books whatever LOTNO then holds.
                 if (CHECK_AUTO.IsChecked == true && lotNoFound) await Process(BARCODE);
                 ClsModule.SetFocus(LOTNO);
             }
