@@ -62,10 +62,21 @@ namespace TELROTRA.MM
         #endregion "Form Event 선언"
 
         #region "Control Event 선언"
+        // Set while an issue is running, so a repeated OK tap is ignored until it ends.
+        private bool isProcessing;
+
         private async void BUTTON_OK_Clicked(object sender, EventArgs e)
         {
+            // The lambda becomes an Action, so it is async void: the busy wrapper cannot await the
+            // lookup and issue and may end before they finish; isProcessing covers the rest.
             await ClsModule.RunIsBusyTaskAsync(async () =>
             {
+                if (isProcessing)
+                {
+                    return;
+                }
+                isProcessing = true;
+
                 try
                 {
                     // The lot details are looked up first so that QTY holds this lot's quantity
@@ -77,6 +88,10 @@ namespace TELROTRA.MM
                 {
                     ClsModule.GpMsgBox(exception.Message, "Exception");
                     return;
+                }
+                finally
+                {
+                    isProcessing = false;
                 }
             });
         }
