@@ -15,7 +15,7 @@ namespace TELROTRA.MD
         /// <summary>
         /// mDOCNO and mSEQ identify the downtime record the next save or detail view acts on; they
         /// are set by the equipment lookup or by selecting a grid row, and reset to "" and 0 when
-        /// the lookup fails.
+        /// the lookup fails or finds no row.
         /// </summary>
         private string mDOCNO = "";
         private int mSEQ;
@@ -242,8 +242,8 @@ namespace TELROTRA.MD
                
                 if (ClsModule.GfCheckDataSet(ds) == true)
                 {
-                    // A valid data set with no rows still plays OK but leaves the previous mould,
-                    // start time and record keys unchanged.
+                    // A valid data set with no rows still plays OK but clears the previous mould,
+                    // start time and record keys, so a save does not send them with this code.
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         MOLD_NM.Text = ds.Tables[0].Rows[0]["MOLD_NAME"].ToString();
@@ -252,6 +252,13 @@ namespace TELROTRA.MD
                         // with the earlier fields already overwritten.
                         mSEQ = Convert.ToInt32(ds.Tables[0].Rows[0]["SEQ"].ToString());
                         S_TIME.Text = ds.Tables[0].Rows[0]["DW_S_TIME"].ToString();
+                    }
+                    else
+                    {
+                        MOLD_NM.Text = "";
+                        mDOCNO = "";
+                        mSEQ = 0;
+                        S_TIME.Text = "";
                     }
                     ClsModule.GpPlaySound(Sound.OK);
                     
