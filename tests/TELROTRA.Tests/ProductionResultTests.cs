@@ -99,7 +99,7 @@ namespace TELROTRA.Tests
             d.Tap("Save");
             Wait(d, "ALL_DEF_QTY", "2");
             Wait(d, "DEF_QTY", "2");
-            Assert.Equal("1 rows", d.Text("TABLE"));
+            Wait(d, "TABLE", "1 rows");
             Assert.Contains("row 0: 조립불량 | 2 |", d.Show());
             d.Settle();
             d.Back();
