@@ -45,10 +45,15 @@ namespace TELROTRA.Device
 
         // Launches the app as the launcher does: the activity the manifest marks MAIN/LAUNCHER. A running
         // app's process ends first (popups closed, activities destroyed), so each Start is a fresh start.
+        // Its web calls in flight are let finish before that: this one process cannot end them as Android
+        // does, and their answers (an alert) would reach the new app.
         public void Start()
         {
             if (Android.OS.Looper.MainLooper != null)
+            {
+                Settle();
                 OnMain(() => { PopupNavigation.Instance.PopAllAsync(false); ActivityThread.KillProcess(); return 0; });
+            }
             var manifest = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AndroidManifest.xml"));
             XName name = XNamespace.Get("http://schemas.android.com/apk/res/android") + "name";
             var launcher = manifest.Descendants("activity").First(a => a.Descendants("action").Any(x => (string)x.Attribute(name) == "android.intent.action.MAIN"));
